@@ -1,0 +1,488 @@
+using DebenuPDFLibraryDLL1811;
+using Bririrex.KeFirma.Core;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+
+namespace Bririrex.KeFirma.Logic.PdfEngines
+{
+    public class PdfEngine : IDisposable
+    {
+        private string _padesCertificateFileName = string.Empty;
+        public readonly Dictionary<int, PageDimensions> pageDimensionsDictionary;
+        byte[] _encrytionKey = null;
+        private byte[] _padesCertificate = null;
+        private List<SigStringCoordinates> _embeddedSignCoord;
+        private KeFirmaLog _keFirmaLog = null;
+
+        public class SigStringCoordinates
+        {
+            public SigStringCoordinates(int pageNumber, double x, double y, bool required, bool signed, string name)
+            {
+                this.pageNumber = pageNumber;
+                this.x = x;
+                this.y = y;
+                this.required = required;
+                this.signed = signed;
+                this.name = name;
+            }
+
+            public int pageNumber { get; }
+            public double x { get; }
+            public double y { get; }
+            public bool required { get; }
+            public bool signed { get; }
+            public string name { get; }
+        }
+
+        public class PageDimensions
+        {
+            public PageDimensions()
+            {
+                Width = 0;
+                Height = 0;
+                Margin = 0;
+            }
+
+            public PageDimensions(double width, double height, double margin)
+            {
+                Width = width;
+                Height = height;
+                Margin = margin;
+            }
+
+            public double Width { get; set; }
+            public double Height { get; set; }
+            public double Margin { get; set; }
+        }
+
+
+        public class TextPos
+        {
+            public string Text { get; set; }
+            public double X { get; set; }
+            public double Y { get; set; }
+        }
+
+        internal PDFLibrary PDFLib { get; }
+
+        public double pageBottomMargin { get; }
+        public int PageCount { get; }
+        public string PdfFilePath { get; }
+        public string PdfTempPath { get; }
+
+        /// <summary>
+        /// Copies the source PDF into the tmp folder and loads that copy, so signing rewrites the
+        /// copy and PdfFilePath stays untouched. A second engine on a file with the same name
+        /// overwrites the same copy.
+        /// </summary>
+        public PdfEngine(string pdfFilePath, byte[] encrytionKey, byte[] padesCertificate)
+        {
+            PdfFilePath = pdfFilePath;
+            _keFirmaLog = new KeFirmaLog();
+            _encrytionKey = encrytionKey;
+            _padesCertificate = padesCertificate;
+            pageDimensionsDictionary = new Dictionary<int, PageDimensions>();
+            _embeddedSignCoord = new List<SigStringCoordinates>();
+            pageBottomMargin = 10;
+
+            PdfTempPath = GetTempFilePath(pdfFilePath);
+            PDFLib = new PDFLibrary(@"DebenuPDFLibraryDLL1811.dll");
+            PDFLib.UnlockKey("YOUR_PDF_LIBRARY_LICENSE_KEY");
+            File.Copy(pdfFilePath, PdfTempPath, true);
+            PDFLib.LoadFromFile(PdfTempPath, "");
+            PageCount = PDFLib.PageCount();
+        }
+        public int PrintDefault()
+        {
+            return PDFLib.PrintDocument(PDFLib.GetDefaultPrinterName(), 0, PageCount, 0);
+        }
+
+        public int Print(string namePrinter)
+        {
+            return PDFLib.PrintDocument(namePrinter,0,PageCount,0);
+        }
+
+        /// <summary>
+        /// All temp copies share one tmp folder beside the assembly, keyed only by file name. If
+        /// the folder cannot be created, the process exits.
+        /// </summary>
+        string GetTempFilePath(string originalFilePath)
+        {
+            string tmp_PathFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\tmp\\";
+            try
+            {
+                if (!Directory.Exists(tmp_PathFile))
+                {
+                    _keFirmaLog.WriteLog(KeFirmaLogLevels.Debug, "creating temp directory " + tmp_PathFile);
+                    Directory.CreateDirectory(tmp_PathFile);
+                }
+            }
+            catch (Exception exception)
+            {
+                _keFirmaLog.WriteLog(KeFirmaLogLevels.Error, exception.Message);
+                Environment.Exit(0);
+            }
+            return tmp_PathFile + Path.GetFileName(originalFilePath);
+        }
+
+        /// <summary>
+        /// Lazily renders one page at a time. PDF sizes are in points (72 per inch), so the pixel
+        /// size is inches times dpi. Example: 612 points at 96 dpi gives 816 pixels.
+        /// </summary>
+        public IEnumerable<BitmapSource> AsBitmapSource(double dpi = 96)
+        {
+            int Zoom = 1;
+            for (int pageNo = 1; pageNo <= PageCount; pageNo++)
+            {
+                PDFLib.SelectPage(pageNo);
+                var pageWidth = PDFLib.PageWidth() / 72 / Zoom;
+                var pageHeight = PDFLib.PageHeight() / 72 / Zoom;
+                Bitmap bmp = new Bitmap((int)(pageWidth * dpi), (int)(pageHeight * dpi),
+                        System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                using (Graphics grid = Graphics.FromImage(bmp))
+                {
+                    IntPtr hdc = grid.GetHdc();
+                    PDFLib.RenderPageToDC(dpi, pageNo, hdc);
+                    grid.ReleaseHdc(hdc);
+                }
+                yield return BmpToBmpSource(bmp, dpi);
+            }
+        }
+
+        /// <summary>
+        /// Copies the pixels into the BitmapSource before UnlockBits, because the locked buffer is
+        /// only valid until then. The Bitmap itself is not disposed here.
+        /// </summary>
+        private static BitmapSource BmpToBmpSource(Bitmap bitmap, double dpi)
+        {
+            var handler = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height),
+                    System.Drawing.Imaging.ImageLockMode.ReadOnly, bitmap.PixelFormat);
+            var earlySource = BitmapSource.Create(handler.Width, handler.Height, dpi, dpi,
+                    PixelFormats.Bgr32, null, handler.Scan0, handler.Stride * handler.Height, handler.Stride);
+            bitmap.UnlockBits(handler);
+            return earlySource;
+        }
+
+        /// <summary>
+        /// Seals the page under the chosen position into a ".signed" file, then copies it back over
+        /// the temp copy. Later signatures therefore build on the earlier ones.
+        /// </summary>
+        public void SignPdf(Signature signature, Rect position)
+        {
+            int PDFPage = GetPdfPageFromScreenPosition(position);
+            string OutFilePath = (PdfTempPath + ".signed");
+            Rect coordinates = CreatePDFRectFromSignaturePointPosition(position);
+
+            Dictionary<string, string> metadatas = new Dictionary<string, string>();
+            metadatas.Clear();
+
+            // The hash is taken from the original file, not the temp copy that is being signed.
+            metadatas.Add("sha1", CertEncryption.CalculateSHA1(PdfFilePath));
+            metadatas.Add("capturedevice", signature.CaptureDevice);
+            metadatas.Add("signaturedata", signature.BiometricDatas);
+            var metadataEncrypted = CertEncryption.EncryptCompress(JsonConvert.SerializeObject(metadatas), _encrytionKey);
+            Console.WriteLine("Lunghezza: " + metadataEncrypted.Length.ToString());
+            var keyKeFirmaESDC = "KeFirmaESDC";
+            // Flat signatures with no biometric capture are stored under a separate custom
+            // dictionary key.
+            if (signature.BiometricDatas == "FLAT")
+            {
+                keyKeFirmaESDC = "KeFirmaESDC_FLAT";
+            }
+            int newFileID = PDFLib.NewSignProcessFromFile(PdfTempPath, "");
+            // A sign-process ID of 0 or less means the process could not be opened. The method
+            // then returns without signing and without reporting it.
+            if (newFileID > 0)
+            {
+                PDFLib.SetSignProcessInfo(newFileID, "KeFirma Document Integrity Seal", "", "info@docseal.example");
+                PDFLib.SetSignProcessFieldPage(newFileID, PDFPage);
+                PDFLib.SetSignProcessPFXFromString(newFileID, _padesCertificate, "YOUR_PFX_PASSWORD");
+                PDFLib.SetSignProcessField(newFileID, signature.DigitalSignatureFieldName);
+                PDFLib.SetSignProcessCustomDict(newFileID, keyKeFirmaESDC, metadataEncrypted, 0);
+                PDFLib.SetSignProcessFieldBounds(newFileID, coordinates.Left, coordinates.Top, coordinates.Width, coordinates.Height);
+                PDFLib.SetSignProcessFieldImageFromString(newFileID, signature.ImageData, 6);
+                PDFLib.SetSignProcessFieldLocked(newFileID, 1);
+                PDFLib.EndSignProcessToFile(newFileID, OutFilePath);
+                PDFLib.ReleaseSignProcess(newFileID);
+                System.IO.File.Copy(OutFilePath, PdfTempPath, true);
+                System.IO.File.Delete(OutFilePath);
+            }
+        }
+
+        /// <summary>
+        /// Maps a screen rectangle (stacked pages, top-down) to PDF points on its page (bottom-up).
+        /// Example: X 200 on screen gives 150 points with the 0.75 ratio.
+        /// </summary>
+        private Rect CreatePDFRectFromSignaturePointPosition(Rect position)
+        {
+            double ScreenPdfSizeRatio = 0.75;
+            int PDFPage = GetPdfPageFromScreenPosition(position);
+            double pdfX = position.X * ScreenPdfSizeRatio;
+            var pageHeight = pageDimensionsDictionary[PDFPage].Height;
+            double actualPage = 0;
+            double pdfY = 0;
+            // Sums the heights of the pages above the target page to get that page's screen
+            // offset. Unlike GetPdfPageFromScreenPosition, this sum leaves out pageBottomMargin.
+            for (int i = 1; i < PDFPage; i++)
+            {
+                actualPage += pageDimensionsDictionary[i].Height;
+            }
+            pdfY = position.Y - actualPage;
+            // Flips Y to a bottom-up origin. The margin term for the pages above is then scaled
+            // along with it.
+            var tempPdfY = pageDimensionsDictionary[PDFPage].Height - pdfY - position.Height;
+            tempPdfY = tempPdfY * ScreenPdfSizeRatio + pageBottomMargin * (PDFPage - 1) * ScreenPdfSizeRatio;
+            var pdfWidth = position.Width * ScreenPdfSizeRatio;
+            var pdfHeight = position.Height * ScreenPdfSizeRatio;
+            var pdfYplusHeight = tempPdfY + pdfHeight;
+            // The Rect Y holds the top edge (bottom plus height) in PDF space, which is what
+            // SetSignProcessFieldBounds is given as Top.
+            return new Rect(pdfX, pdfYplusHeight, pdfWidth, pdfHeight);
+        }
+
+        public int GetPdfPageFromScreenPositionOLD(Rect position)
+        {
+            var pageHeight = pageDimensionsDictionary.First().Value.Height;
+            int pdfPage = (int)(position.Y / pageHeight);
+            pdfPage = (int)(position.Y % pageHeight) > 0 ? pdfPage + 1 : pdfPage;
+            return pdfPage;
+        }
+
+        /// <summary>
+        /// Walks the stacked pages, each counted as its height plus pageBottomMargin, and returns
+        /// the first page whose running bottom is at or below position.Y. Example: heights 842 and
+        /// a Y of 900 give page 2. A Y past the last page clamps to PageCount. This needs
+        /// pageDimensionsDictionary filled for pages 1..PageCount, or the lookup throws.
+        /// </summary>
+        public int GetPdfPageFromScreenPosition(Rect position)
+        {
+            int tempPageCount = 1;
+            double previousPageHeight = 0;
+            while (tempPageCount <= PageCount)
+            {
+                previousPageHeight += (pageDimensionsDictionary[tempPageCount].Height + pageBottomMargin);
+                if (position.Y <= previousPageHeight)
+                {
+                    return tempPageCount;
+                }
+                tempPageCount++;
+            }
+            return PageCount;
+        }
+
+        public void RemoveSignatureAnnotationInDoc(Signature signature)
+        {
+        }
+
+        /// <summary>
+        /// Collects signature form fields (type 6) whose annotation property 102 is empty. A field
+        /// counts as signed when it has a non-blank value. The annotation index is used as the
+        /// form-field index too.
+        /// </summary>
+        public void FindEmbeddedSignatures()
+        {
+            int numOfAnnotsOnPage = 0;
+            for (int pageCounter = 1; pageCounter <= PageCount; pageCounter++)
+            {
+                PDFLib.SelectPage(pageCounter);
+                numOfAnnotsOnPage = PDFLib.AnnotationCount();
+
+                int numOfFormFields = PDFLib.FormFieldCount();
+                if (numOfAnnotsOnPage > 0)
+                {
+                    for (int i = 1; i <= numOfAnnotsOnPage; i++)
+                    {
+                        if (PDFLib.GetAnnotStrProperty(i, 102) == "" && PDFLib.GetFormFieldType(i) == 6)
+                        {
+                            string _Label = PDFLib.GetFormFieldTitle(i);
+                            var xCoord = PDFLib.GetFormFieldBound(i, 0);
+                            var yCoord = PDFLib.GetFormFieldBound(i, 1);
+                            var wField = PDFLib.GetFormFieldBound(i, 3);
+                            bool required = false;
+                            if (PDFLib.GetFormFieldRequired(i) != 0)
+                            {
+                                required = true;
+                            }
+                            bool signed = true;
+                            if (PDFLib.GetFormFieldValue(i).Trim() == "")
+                            {
+                                signed = false;
+                            }
+                            // Stores the Y bound minus bound 3, and existEmbeddedSignature
+                            // compares against that exact value.
+                            _embeddedSignCoord.Add(new SigStringCoordinates(pageCounter, xCoord, yCoord - wField, required, signed, _Label));
+                        }
+                    }
+                }
+            }
+        }
+
+        public IEnumerable<(Signature signature, Rect position)> OLDFindEmbeddedSignatures()
+        {
+            int numOfAnnotsOnPage = 0;
+            for (int pageCounter = 1; pageCounter <= PageCount; pageCounter++)
+            {
+                PDFLib.SelectPage(pageCounter);
+
+                numOfAnnotsOnPage = PDFLib.AnnotationCount();
+
+                if (numOfAnnotsOnPage > 0)
+                {
+                    for (int i = 1; i <= numOfAnnotsOnPage; i++)
+                    {
+                        var _tmp_Data = PDFLib.GetAnnotStrProperty(i, 102);
+
+                        if (_tmp_Data == "" && PDFLib.GetFormFieldType(i) == 6)
+                        {
+                            var xCoord = PDFLib.GetFormFieldBound(i, 0);
+                            var yCoord = PDFLib.GetFormFieldBound(i, 1);
+                            var wField = PDFLib.GetFormFieldBound(i, 3);
+                            _embeddedSignCoord.Add(new SigStringCoordinates(pageCounter, xCoord, yCoord - wField, false, false, ""));
+                        }
+
+
+                        var (sig, metadata) = SignatureConverter.TryDeserialize(_tmp_Data);
+                        if (sig != null)
+                        {
+                            Rect Rect = new Rect();
+                            if (metadata != null)
+                            {
+                                if (TryGetDouble("x", out var x, metadata))
+                                    Rect.X = x;
+                                if (TryGetDouble("y", out var y, metadata))
+                                    Rect.Y = y;
+                                if (TryGetDouble("width", out var width, metadata))
+                                    Rect.Width = width;
+                                if (TryGetDouble("height", out var height, metadata))
+                                    Rect.Height = height;
+                            }
+                            yield return (sig, Rect);
+                        }
+                    }
+                }
+            }
+        }
+
+        public void WriteAsAnnotation(Signature signature, Rect position)
+        {
+        }
+
+        public void rimuoviPuntiFirmaSig()
+        {
+        }
+
+        /// <summary>
+        /// Matches on exact x and y only. pageNumber is ignored.
+        /// </summary>
+        private bool existEmbeddedSignature(int pageNumber, double x, double y)
+        {
+            bool retValue = false;
+
+            _embeddedSignCoord.ForEach(ssc =>
+            {
+                if (ssc.x == x && ssc.y == y)
+                {
+                    retValue = true;
+                }
+            });
+            return retValue;
+        }
+
+        public List<SigStringCoordinates> GetUnsignedAnnotations()
+        {
+            var retValue = new List<SigStringCoordinates>();
+            foreach (var item in _embeddedSignCoord)
+            {
+                if (!item.signed)
+                {
+                    retValue.Add(item);
+                }
+            }
+            return retValue;
+        }
+
+        /// <summary>
+        /// Scans the page text for words beginning "`sig" and returns those not already found as
+        /// fields. Including "req" marks a word as required. Results depend on
+        /// FindEmbeddedSignatures having run first.
+        /// </summary>
+        public List<SigStringCoordinates> FindSigString()
+        {
+            List<SigStringCoordinates> signatureValues = new List<SigStringCoordinates>();
+            for (int pageCounter = 1; pageCounter <= PageCount; pageCounter++)
+            {
+                try
+                {
+                    PDFLib.SelectPage(pageCounter);
+                    var textData = PDFLib.GetPageText(3);
+                    if (textData != "")
+                    {
+                        string[] lines = textData.Split(new[] { "\n" }, StringSplitOptions.None);
+                        foreach (var line in lines)
+                        {
+                            // Field 11 holds the word text and fields 3 and 4 its position. The
+                            // split limit of 12 keeps any commas inside the text in the last
+                            // field.
+                            var keyvalue = line.Split(new[] { ',' }, 12);
+                            var labelText = keyvalue[11].Replace("\"", "");
+                            bool required = false;
+                            if (labelText.StartsWith("`sig"))
+                            {
+                                if (labelText.Contains("req"))
+                                {
+                                    required = true;
+                                }
+                                // Swapping "." for "," makes the parse depend on a comma-decimal
+                                // culture.
+                                double x = double.Parse(keyvalue[3].Replace(".", ","));
+                                double y = double.Parse(keyvalue[4].Replace(".", ","));
+                                if (!existEmbeddedSignature(pageCounter, x, y))
+                                {
+                                    signatureValues.Add(new SigStringCoordinates(
+                                        pageCounter,
+                                        x,
+                                        y, required, false, ""));
+                                }
+                            }
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+            return signatureValues;
+        }
+
+        public byte[] Save()
+        {
+            return new byte[] { };
+        }
+
+
+        public void Dispose() => _keFirmaLog = null;
+
+        /// <summary>
+        /// Parses with the current culture and returns false when the key is missing or the value
+        /// is not numeric.
+        /// </summary>
+        private static bool TryGetDouble(string name, out double val, Dictionary<string, string> metadata)
+        {
+            val = 0;
+            if (metadata.TryGetValue(name, out var value))
+                return double.TryParse(value?.ToString(), out val);
+
+            return false;
+        }
+    }
+
+
+}

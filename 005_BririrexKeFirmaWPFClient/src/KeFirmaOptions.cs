@@ -1,0 +1,521 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+using System.Reflection;
+using Bririrex.KeFirma.Core;
+using System.Windows.Media;
+using System.Xml.Serialization;
+using KeFirma.LicenseSystem;
+
+namespace Bririrex.KeFirma.WPFClient
+{
+    public class KeFirmaOptions
+    {
+        private string _optionFile;
+        private Dictionary<string, string> _options;
+        private KeFirmaLog _logFile;
+        private string _optionPasswordKey = "<OPTION-PASSWORD-KEY>";
+        public KeFirmaOptions(KeFirmaLog logFile)
+        {
+            // Desktop is the fallback when no last-folder file exists yet.
+            _lastOpenedFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+            _licIsValid = false;
+            _logFile = logFile;
+            _optionFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\kefirma.properties";
+            _lastFolderFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\kfrmlof.tmp";
+
+            if (File.Exists(_lastFolderFile))
+            {
+                _lastOpenedFolder = File.ReadAllText(_lastFolderFile);
+            }
+            // Runs before the licence check and the options load, and may end the process.
+            CheckTempDirectory();
+            licenseRequester = new LicenseRequester();
+            _licenseFilePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\kefirma.license";
+            // Default licence code, sign mode and certificate apply when the licence is missing or
+            // invalid; CheckLicense overwrites them only on success.
+            _licWacomLicenseCode = "<WACOM-INK-SDK-LICENSE>";
+            _licSignMode = "FLAT";
+            _licSignCertificate = Convert.FromBase64String("<SIGN-CERTIFICATE-PKCS12-BASE64>");
+            // Must run after the defaults above are set, since a valid licence replaces them.
+            CheckLicense();
+
+            LoadOptionsFromFile();
+        }
+
+        private void LoadOptionsFromFile()
+        {
+            _logFile.WriteLog(KeFirmaLogLevels.Info, String.Format("Reading options from {0} ...", _optionFile));
+            _options = new Dictionary<string, string>();
+            if (File.Exists(_optionFile))
+            {
+                int lineNumber = 0;
+                bool oldpassword = false;
+                foreach (string line in File.ReadLines(_optionFile))
+                {
+                    lineNumber++;
+                    if (line.Trim().Length > 0)
+                    {
+                        // Split with a limit of 2 keeps any further '=' inside the value, so an
+                        // encrypted pwd ending in Base64 padding survives intact. A line with no
+                        // '=' yields a single element, and reading sin[1] then throws.
+                        string[] sin = line.Split('='.ToString().ToCharArray(), 2);
+                        string prop = sin[0].ToLower().Trim();
+                        // Comment lines are tested on the untrimmed key, so "#" must be the first
+                        // character; an indented "#" falls through to the switch as an
+                        // unrecognized option.
+                        if (!sin[0].StartsWith("#"))
+                        {
+                            switch (prop)
+                            {
+                                case "password":
+                                    _logFile.WriteLog(KeFirmaLogLevels.Info, "Password option is deprecated. It will be authomatically converted.");
+                                    // Dictionary.Add throws on a duplicate key, so a file holding
+                                    // both "password" and "pwd", or the same option twice, aborts
+                                    // loading.
+                                    _options.Add(prop, sin[1].Trim());
+                                    oldpassword = true;
+                                    break;
+                                case "pwd":
+                                    string pwd = sin[1].Trim();
+                                    // An empty pwd is stored as an empty password without
+                                    // decryption.
+                                    if (!pwd.Equals(""))
+                                    {
+                                        //password cannot be empty.
+                                        try
+                                        {
+                                            pwd = LicenseSecurity.AESDencryptFromBase64(sin[1].Trim(), _optionPasswordKey);
+                                        }
+                                        catch (Exception)
+                                        {
+                                            // On a decryption failure the still-encrypted Base64
+                                            // text is stored as the password.
+                                            _logFile.WriteLog(KeFirmaLogLevels.Info, "Invalid password format. Please enter password using the options form.");
+                                        }
+                                    }
+                                    // Both the "pwd" and "password" keys are stored under
+                                    // "password", so the rest of the class sees one plain-text
+                                    // entry.
+                                    _options.Add("password", pwd);
+                                    break;
+                                case "scalefactor":
+                                    _options.Add(prop, sin[1].Trim());
+                                    break;
+                                case "sigstring":
+                                case "url":
+                                case "username":
+                                case "codicetablet":
+                                case "autoclose":
+                                case "openoutputfolder":
+                                    _options.Add(prop, sin[1].Trim());
+                                    break;
+
+                                case "printer":
+                                    _options.Add(prop, sin[1].Trim());
+                                    break;
+
+                                case "zebra":
+                                    _options.Add(prop, sin[1].Trim());
+                                    break;
+
+                                case "outputfolder":
+                                    String outputFolder = sin[1].Trim();
+                                    // Only an absolute path to a folder that already exists is
+                                    // accepted. It is normalized and given a trailing backslash,
+                                    // so for example "C:\out" is stored as "C:\out\".
+                                    if (Path.IsPathRooted(outputFolder))
+                                    {
+                                        if (Directory.Exists(outputFolder))
+                                        {
+                                            outputFolder = Path.GetFullPath(outputFolder);
+                                            if (!outputFolder.EndsWith(@"\")) { outputFolder += @"\"; }
+                                            _options.Add("outputfolder", outputFolder);
+                                            _logFile.WriteLog(KeFirmaLogLevels.Debug, "Setting OutputFolder to " + outputFolder);
+                                        }
+                                        else
+                                        {
+                                            _logFile.WriteLog(KeFirmaLogLevels.Info, String.Format("Ignoring OutputFolder: path doesn't exists"));
+                                        }
+                                    }else
+                                    {
+                                        _logFile.WriteLog(KeFirmaLogLevels.Info, String.Format("Ignoring OutputFolder: must be a full path"));
+                                    }
+                                    
+                                    break;
+                                default:
+                                    _logFile.WriteLog(KeFirmaLogLevels.Info, String.Format("Unrecognized option at line {0}", lineNumber));
+                                    break;
+                            }
+                        }
+                        else//kefirma.properties comment
+                        {
+                            // Comment lines are stored under their line number as key, which
+                            // SaveOptions tells apart from real options because it parses as an
+                            // integer. Options are written back in the order they were added.
+                            _options.Add(lineNumber.ToString(), line);
+                        }
+                    }
+                }
+                _logFile.WriteLog(KeFirmaLogLevels.Info, "Reading options done.");                
+                if (oldpassword)
+                {
+                    _logFile.WriteLog(KeFirmaLogLevels.Info, "Converting old password option to new pwd.");
+                    // Rewriting the file turns the plain "password" line into an encrypted "pwd"
+                    // line, because SaveOptions always writes that key encrypted.
+                    SaveOptions();
+                }
+            }
+            else
+            {
+                // Without a file every key gets a default, so the indexer properties below can
+                // read them. A file that exists but lacks a key leaves that key out, and those
+                // getters then throw KeyNotFoundException.
+                _logFile.WriteLog(KeFirmaLogLevels.Info, String.Format("File not found {0}", _optionFile));
+                _options.Add("url", "https://orchestrator.example/KeFirmaOrchestrator");
+                _options.Add("username", "");
+                _options.Add("password", "");
+                _options.Add("codicetablet", "");
+                _options.Add("printer", "");
+                _options.Add("zebra", "");
+                _options.Add("outputfolder", "");
+                _options.Add("autoclose", "0");
+                _options.Add("openoutputfolder", "0");
+                // Kept as text; GetScaleFactor parses it when read.
+                _options.Add("scalefactor", "1.0");
+                _options.Add("sigstring", "`sig");
+            }
+        }
+
+        //retuns a valid scale factor
+        public double GetScaleFactor()
+        {
+            double s;
+
+            // TryParse uses the current culture, so "1.5" may fail where ',' is the decimal
+            // separator. Any failure, NaN, infinity, zero or a negative value falls back to 1.0.
+            if (_options.ContainsKey("scalefactor")
+                && double.TryParse(_options["scalefactor"], out s) && !double.IsNaN(s) && !double.IsInfinity(s) && s > 0)
+            {
+                return s;
+            }
+            return 1.0;
+        }
+
+        public void SaveOptions()
+        {
+            _logFile.WriteLog(KeFirmaLogLevels.Info, String.Format("Saving options to {0} ...", _optionFile));
+
+            // The file is truncated before the writer opens it. An exception while writing leaves
+            // the file partly written, and the writer is not closed.
+            File.WriteAllText(_optionFile, string.Empty);
+            System.IO.StreamWriter writer = new System.IO.StreamWriter(_optionFile);
+            int val;
+            foreach (string prop in _options.Keys)
+            {
+                if (Int32.TryParse(prop, out val))
+                {
+                    writer.WriteLine(_options[prop]); //keep file comments;
+                }
+                else
+                {
+                    string finalvalue = _options[prop];
+                    string finalprop = prop;
+                    //encrypt password
+                    if (prop.Equals("password"))
+                    {
+                        // The password is only ever written encrypted, under the "pwd" key that
+                        // LoadOptionsFromFile decrypts with the same key.
+                        finalvalue = LicenseSecurity.AESEncryptToBase64(_options[prop], _optionPasswordKey);
+                        finalprop = "pwd";
+                    }
+                    writer.WriteLine(finalprop + "=" + finalvalue);
+                }
+            }
+            writer.Close();
+        }
+       
+        /// <summary>
+        /// Sets the path to "tmp\" beside the executable and empties it of files on every start.
+        /// Subfolders are left in place.
+        /// </summary>
+        private void CheckTempDirectory()
+        {
+            _tempDirectoryPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\tmp\\";
+            try
+            {
+                if (!Directory.Exists(_tempDirectoryPath))
+                {
+                    _logFile.WriteLog(KeFirmaLogLevels.Debug, "creating temp directory " + _tempDirectoryPath);
+                    Directory.CreateDirectory(_tempDirectoryPath);
+                }
+                else
+                {
+                    DirectoryInfo di = new DirectoryInfo(_tempDirectoryPath);
+
+                    foreach (FileInfo file in di.EnumerateFiles())
+                    {
+                        file.Delete();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                _logFile.WriteLog(KeFirmaLogLevels.Fatal, ex.Message);
+                // Any failure to create or clear the folder ends the process with exit code 0
+                // after logging.
+                System.Environment.Exit(0);
+            }
+        }
+
+     
+
+        /// <summary>
+        /// The licence file is validated by LicenseRequester; an empty result means it was
+        /// rejected. A non-empty result is XML deserialized into KeFirmaLicense.
+        /// </summary>
+        private void CheckLicense()
+        {
+            _logFile.WriteLog(KeFirmaLogLevels.Debug, "Reading license " + _licenseFilePath);
+            if (File.Exists(_licenseFilePath))
+            {
+                string license = licenseRequester.ValidateLicenseKey(File.ReadAllText(_licenseFilePath));
+               
+                if (!"".Equals(license))
+                {
+                    try
+                    {
+                        var ser = new XmlSerializer(typeof(KeFirmaLicense));
+                        using (TextReader reader = new StringReader(license))
+                        {
+                            KeFirmaLicense resultingLicense = (KeFirmaLicense)ser.Deserialize(reader);
+                            // If deserializing or the Base64 decode throws, fields set before the
+                            // failure keep their new values, but _licIsValid stays false.
+                            _licSignCertificate = Convert.FromBase64String(resultingLicense.cert);
+                            _licWacomLicenseCode = resultingLicense.wlic;
+                            _licSignMode = resultingLicense.mode;
+                            _licType = resultingLicense.type;
+                            _logFile.WriteLog(KeFirmaLogLevels.Info, "Valid license found");
+                            _licIsValid = true;
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        _logFile.WriteLog(KeFirmaLogLevels.Info, "Corrupted license");
+                    }
+                }
+                else
+                {
+                    _logFile.WriteLog(KeFirmaLogLevels.Info, "Invalid license");
+                }
+            }
+            else
+            {
+                _logFile.WriteLog(KeFirmaLogLevels.Info, _licenseFilePath + " not found");
+            }
+        }
+
+        public string GetOutputFolder()
+        {
+            if (_options.ContainsKey("outputfolder"))
+            {
+                return _options["outputfolder"];
+            }
+            else
+            {
+                return "";
+            }
+        }
+
+        public string TempDirectoryPath()
+        {
+            return _tempDirectoryPath;
+        }
+
+        public string username
+        {
+            get
+            {
+                // Indexer access throws KeyNotFoundException if the loaded file had no such line.
+                return _options["username"];
+            }
+            set
+            {
+                _options["username"] = value;
+            }
+        }
+
+        public string password
+        {
+            get
+            {
+                return _options["password"];
+            }
+            set
+            {
+                _options["password"] = value;
+            }
+        }
+    
+        public string codiceTablet
+        {
+            get
+            {
+                return _options["codicetablet"];
+            }
+            set
+            {
+                _options["codicetablet"] = value;
+            }
+        }
+
+        public string URL
+        {
+            get
+            {
+                return _options["url"];
+            }
+            set
+            {
+                _options["url"] = value;
+            }
+        }
+
+        public string zebra {
+            get
+            {
+                return _options["zebra"];
+            }
+            set
+            {
+                _options["zebra"] = value;
+            }
+        }
+
+        public string printer {
+            get
+            {
+                return _options["printer"];
+            }
+            set
+            {
+                _options["printer"] = value;
+            }
+        }
+        /// <summary>
+        /// True only when the stored value is exactly "1".
+        /// </summary>
+        public bool autoclose
+        {
+            get
+            {
+                if (_options.ContainsKey("autoclose") && _options["autoclose"].Equals("1"))
+                {
+                    return true;
+                }
+                else
+                {
+                    return false;
+                }
+            }
+        }
+
+        public bool openOutputFolder
+        {
+            get
+            {
+                if (_options.ContainsKey("openoutputfolder") && _options["openoutputfolder"].Equals("1"))
+                {
+                    return true;
+                }
+                else
+                {
+                    return false;
+                }
+            }
+        }
+
+
+        public string GetLicenseInfo()
+        {
+            // Only a valid licence of type "prod" counts as licensed; any other type reads as
+            // demo.
+            if (_licIsValid && _licType == "prod")
+            {
+                return "LICENSED - Sign Mode: " + _licSignMode;
+            }
+            else
+            {
+                return "DEMO MODE";
+            }
+        }
+
+        /// <summary>
+        /// Black label when licensed, red otherwise, matching GetLicenseInfo.
+        /// </summary>
+        public SolidColorBrush GetLicenseLabelColor()
+        {
+            if (_licIsValid && _licType == "prod")
+            {
+                return new SolidColorBrush(Color.FromArgb(0xff, 0, 0, 0));
+            }
+            else
+            {
+                return new SolidColorBrush(Color.FromArgb(0xff, 0xff, 0, 0));
+            }
+        }
+
+        private string _licWacomLicenseCode;
+        private string _licSignMode;
+        private string _lastOpenedFolder;
+        private string _lastFolderFile;
+        private string _licType;        
+        private byte[] _licSignCertificate;
+        private bool _licIsValid;
+
+        private string _licenseFilePath;
+        private string _tempDirectoryPath;
+
+        private LicenseRequester licenseRequester;
+
+        public string GetSignatureMode()
+        {
+            return _licSignMode;
+        }
+
+        public string GetWacomLicense()
+        {
+            return _licWacomLicenseCode;
+        }
+
+        public byte[] GetSignCertificate()
+        {
+            return _licSignCertificate;
+        }
+
+        /// <summary>
+        /// The setter saves the folder to the last-folder file at once, so it is restored on the
+        /// next start.
+        /// </summary>
+        public string lastOpenedFolder {
+            get {
+                return _lastOpenedFolder;
+            }
+            set{
+                _lastOpenedFolder = value;
+                File.WriteAllText(_lastFolderFile,_lastOpenedFolder);
+            }
+        }
+
+        public string GetChallengeCode()
+        {
+            return licenseRequester.ChallengeCode();
+        }
+
+    }
+
+    
+
+   
+}
