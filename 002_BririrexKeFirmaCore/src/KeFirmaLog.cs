@@ -6,9 +6,10 @@ namespace Bririrex.KeFirma.Core
 
     /// <summary>
     /// Order matters: filtering keeps a message when its level is at or below the configured one,
-    /// so Debug lets everything through and Error only errors.
+    /// so Debug lets everything through and Error only errors. Verbose and Fatal are other names
+    /// for Debug and Error.
     /// </summary>
-    public enum KeFirmaLogLevels { Error, Warning, Info, Debug }
+    public enum KeFirmaLogLevels { Error, Warning, Info, Debug, Verbose = Debug, Fatal = Error }
 
     public class KeFirmaLog
     {

@@ -1,4 +1,5 @@
 using DebenuPDFLibraryDLL1811;
+using Bririrex.KeFirma.Core.Security;
 using Bririrex.KeFirma.Core;
 using Newtonsoft.Json;
 using System;

@@ -470,7 +470,7 @@ namespace Bririrex.KeFirma.WPFClient
             try
             {
                 ClientModePortTypeClient _pc = new ClientModePortTypeClient(endpoint, new EndpointAddress(url));
-                KDocClientListResponse clientResponse = _pc.getListDocument(CodiceTablet, Username, Password);
+                KListDocClientWin clientResponse = _pc.getListDocument(CodiceTablet, Username, Password);
 
                 foreach (KDocDocumentWin doc in clientResponse.listDoc)
                 {

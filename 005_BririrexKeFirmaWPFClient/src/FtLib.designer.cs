@@ -190,6 +190,15 @@ namespace Florentis {
     
     
     /// <summary>
+    /// Base interfaces of the COM types below; nothing here calls their members.
+    /// </summary>
+    public interface IDynamicCapture2 {
+    }
+    
+    public interface ISigCtl2 {
+    }
+    
+    /// <summary>
     /// IDynamicCapture3 Interface
     /// </summary>
     [GuidAttribute("048EF18C-9066-4516-BCCA-C7057B73BEDE")]
@@ -329,6 +338,12 @@ namespace wgssSTU {
         Scale_Clip = 2,
     }
     
+    
+    /// <summary>
+    /// Base interface of IProtocolHelper5; nothing here calls its members.
+    /// </summary>
+    public interface IProtocolHelper4 {
+    }
     
     /// <summary>
     /// IProtocolHelper5 Interface

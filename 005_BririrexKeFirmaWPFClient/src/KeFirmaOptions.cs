@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.IO;
 using System.Reflection;
@@ -37,7 +38,8 @@ namespace Bririrex.KeFirma.WPFClient
             // invalid; CheckLicense overwrites them only on success.
             _licWacomLicenseCode = "<WACOM-INK-SDK-LICENSE>";
             _licSignMode = "FLAT";
-            _licSignCertificate = Convert.FromBase64String("<SIGN-CERTIFICATE-PKCS12-BASE64>");
+            // Self-signed demo certificate (PKCS12, password as PdfEngine passes it).
+            _licSignCertificate = Convert.FromBase64String("MIIJ0gIBAzCCCZgGCSqGSIb3DQEHAaCCCYkEggmFMIIJgTCCBA8GCSqGSIb3DQEHBqCCBAAwggP8AgEAMIID9QYJKoZIhvcNAQcBMBwGCiqGSIb3DQEMAQMwDgQIhevpE0HCEhICAggAgIIDyPdACyU2BkoHm5ud3PlRKOZrgWV00YlESYp+ZVl4tCxjizuuzLYrPvQuX9l4obXyDlI0qr7vPVRrEtdxorHZemGHo3DLH5SeBhKN88jjwZUfTj2DXx2gDUg1VtjYo7qc2FBWRzMXRKMYblamCLj6vAc909qJFMvkBZt1EOGzbOebx1KS+5a1dU7UumSykEzOyrR8ipKTx8wDTnbowPQEh9YuP0IKfgi980/UkfDkNJeIvzKBKeK9axdIb59pj+IxiEaPlCMMxz7hm//q+L5RmfB/Zjvy+lXpPRuC5qM4UTGTViZ4oj8ydZY8E9cSyvpP+fLg2uss4DIdVou6CIXAhvBZfrXynx2kG++ZYKGfyxLP0EZ1jm4HC4jE/MmeJil/bRVyQ99Zz/I2Kn22HzIrGFQfWcuCA0GJj15zf+IiNH9qv3XPjIKpU9d8hivyRQ6uXHogq0PIT3aI1o3XEqXZAwUGIMGOHPzhk7p9tGlBUfevwhLa8ngWnFoqEnUQsBHSm9wi+FWfarWjT3ieLV0Kvv12RveVJ7wQPHUEnmzIvQ13Q1znCZG9/1xijE5ZqxNlH9A2RDGEdVN4GwlOlDsS6akWP+3EOxoDt35+6m5j1CH4EYoLGFcm+J2mIxgx5HIc2ursnFITDQf0KF2KEYEAKL6kVaNtJ804LXwlH2B0UhxQ8Clbx97afKA2TDqf/Tif+XSbhF5jbubS45MqaQh3hkmVrG8owGaE2wHdJHZX0USYQz4ZBUh2AgIfDmGDyvS36W1hp4sAWin/51kyVcOfxseo5PUJ/tnwoJrjfkd2s/6pxXOp8x2qutIiqCITxh8f+GZmi0BiEIesR8sU940gbY2GgOIDZ6luCU7n7enn3h3KnL0Wkf7FRDnBSZE7KShMI8jIiwo8c49S0q41v86oShzN9x0j1We8m+wtoUCaGYdg9WWg2X2UKcQNYbkXtN58lroJwG//vlws1KsXEbDVyscu5hmgELHOSLxiNaky21+fcycOsckIClELF70nAc4cq5WR+858B2XLlhffAARQogftZeM9+PuCRy+EDH7qzqVFMJ/ovUXIgQXE2FGOXfHWdGE9uZdy78MugItzaj/Mqk/37/Kibk+l3nErTJv5sE2iPprlNKDIiirxJklz0rue5iymAvZGHSgxEUBJk3BuzbBjjpbgwZrRwuJwR0cVf4TSPlA4qW9EkW412YMd1cBGtqYTKY3Dc2izmkbYDh3o0rSDC2i/SY2KBoH98tb4NCJUuMpGKep93oqXF4WN3dVBld5Lr+dQ2iXgMIIFagYJKoZIhvcNAQcBoIIFWwSCBVcwggVTMIIFTwYLKoZIhvcNAQwKAQKgggTuMIIE6jAcBgoqhkiG9w0BDAEDMA4ECDgzqsRFsMtPAgIIAASCBMgcCVnaAe0mv2JAAkJN02n52tlWsQk9TpjimHD+I7/NJpdfaWl2I4yR7mHhjn+38AXf1JT4RBvCsDfVuo2FzP20zmZoKF10Ai7Y4bxB2Lgrtsu3CJPvAHOEbb0ING/uoL4IQT1RTD6vJZmNpx4thjXNaoYh6e8sQezMZCqGfOuOd3GiG/WKmSh12bDwicWsiYwPld1Xf3x/xvFwo0/meXmEwK6WFAgczs+m0h7fqSiiYdyMXrzo0vuKruSnaKM7mLhpWRpoUYP4aFdt6mZrKJ+364BfwA14fSc3RzR+p+cs3jc11doL5kSkyk9HkdrLGyVPrrzpw++7vKSTF/hszmjqyudYyZbrhjNvmGqzs7MAH2wAaAU5CtEEjNZ653+aFC0CDUM9cnywleTxx5dWkG2ZFeq/Vz9ZGwrYDKuSlDErdTsRohMdcOQg5v1jgnfjvFLeOiiuvTVj+mGxFZfcJV9/ZzNgota3sK2KQgxhNBgFns0r+X+r7KfQOBnL7bGDg/xsn2s2lL8W7nbmW9k0jpvXu2B1KdrFEwWSURT6gQIXK3rdhiOgdxtu6lvG741TDotJ+p8zEvoDb34u+F+4illbG5HUxOL8B2KnvH5OXD1yBnrrgi+bXRCyiZUsrKGImiBTAg5ZaHiahJ5/b3SCJCNfLYwJafUllq+/5fAZKg0bzSLba9I91eqOGT5BC93bOjLOuWNdCvqA5YLPyHeW1GuY29AXMtspkdknYf7/VxP8edJhnGgJBgqOw/jbFk9rTp6oxLipZ0m69GUk/Y65Oqbx6/4H9qNkh0nKoO8C4uUCQXAa9UukWv9+vNVzLkYEAKpa1sU7G2AdRjgQSIzJG94sFiUJGU7wqVSkbzf9K417KouCEtgR/u48XVCXG8RnoKhI7QQp5HJW1QhHtVAEY6Acw43MJOsrl+404MckubdaehbGrhGTSOhoY5MLfefcMcgih9l9eDZnA7MVaLEC+LNKgu97O4wuaIzgtD1/TA8GGeZWOVFum/J7Qt1jKPZdgpIEdPs7NshLswpCe7SHwBTSF418TIPfBc5RZF9mtvgPOlugD18lfSpearJAiZjX9Ky3tuCY7HfEUVIijos2XV5SUhAgUY7yddrkFPDDtlKwUIbQRa4R3t9sDA6PRLKkNnmW4THfTbQnCUHTnpcZ9bUR9CpZTPup2rnBI4SgDvpoqlCYLYefmohT98v650nFjKA5lpK+ZCEOI2BklcxFnaHmfolECeQOhYy2KQkUqgtqTUGl4escz2IrAri5gakO+XJ/065f9//sAd26fIEq8vBL4EJZKnjtRL+FoH62CQkAmGMYjurkowoUydauH+yGIWkSsjdT6wgYuocAWVkvHWUfpWBFsuzF+JS7IxEWZbe+UpGzGPNgLPifdAth7Pp6/4/vHJWzsMeZu1/20mlfzfIDN7pJEVGlYDQ9wHEhlTbiSmj0plS4fwX11WbFbvcJmZ8H5hYvM67HVZa0d2boF4qcx2OKyY2z/QcesB0T/yh3r+kqurdSgEZxOI3ZxWv+CZYBrpbmFFoOncM1y+14G/n+ZRN4X5nlSyFtjC43hvrlRduEQH4Khoa6LV35iBhnc7FvFW7nri5DAbSqVcGv+EkBTBgflMsKhzoxTjAjBgkqhkiG9w0BCRUxFgQUVDQ9F9hTF44XFE9DZgGKRC5VmWowJwYJKoZIhvcNAQkUMRoeGABLAGUARgBpAHIAbQBhACAARABlAG0AbzAxMCEwCQYFKw4DAhoFAAQUt0O8iK86PJALliGFyjQc7HYT4Q8ECHYcCvIF2EjSAgIIAA==");
             // Must run after the defaults above are set, since a valid licence replaces them.
             CheckLicense();
 
@@ -193,10 +195,10 @@ namespace Bririrex.KeFirma.WPFClient
         {
             double s;
 
-            // TryParse uses the current culture, so "1.5" may fail where ',' is the decimal
-            // separator. Any failure, NaN, infinity, zero or a negative value falls back to 1.0.
+            // The value is read culture-free, with '.' decimals. Any failure, NaN, infinity, zero
+            // or a negative value falls back to 1.0.
             if (_options.ContainsKey("scalefactor")
-                && double.TryParse(_options["scalefactor"], out s) && !double.IsNaN(s) && !double.IsInfinity(s) && s > 0)
+                && double.TryParse(_options["scalefactor"], NumberStyles.Float, CultureInfo.InvariantCulture, out s) && !double.IsNaN(s) && !double.IsInfinity(s) && s > 0)
             {
                 return s;
             }

@@ -287,4 +287,177 @@ namespace Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode {
             this.fileContent = fileContent;
         }
     }
+    
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(KDocClientResponse))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(KListDocClientWin))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(KDocDocumentWin))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(KDocDocument))]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.4084.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://docs.signhub.example/xsd")]
+    public partial class KDocResponse : object, System.ComponentModel.INotifyPropertyChanged {
+        
+        private string messageField;
+        
+        private int statusCodeField;
+        
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true, Order=0)]
+        public string message {
+            get {
+                return this.messageField;
+            }
+            set {
+                this.messageField = value;
+                this.RaisePropertyChanged("message");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public int statusCode {
+            get {
+                return this.statusCodeField;
+            }
+            set {
+                this.statusCodeField = value;
+                this.RaisePropertyChanged("statusCode");
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="downloadDocument", WrapperNamespace="http://ws.signhub.example", IsWrapped=true)]
+    public class downloadDocumentRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://ws.signhub.example", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string documentId;
+        
+        public downloadDocumentRequest() {
+        }
+        
+        public downloadDocumentRequest(string documentId) {
+            this.documentId = documentId;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="downloadDocClienWinResponse", WrapperNamespace="http://ws.signhub.example", IsWrapped=true)]
+    public class downloadDocClienWinResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://ws.signhub.example", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public KDocDocument @return;
+        
+        public downloadDocClienWinResponse() {
+        }
+        
+        public downloadDocClienWinResponse(KDocDocument @return) {
+            this.@return = @return;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="downloadDocumentResponse", WrapperNamespace="http://ws.signhub.example", IsWrapped=true)]
+    public class downloadDocumentResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://ws.signhub.example", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public KDocDocument @return;
+        
+        public downloadDocumentResponse() {
+        }
+        
+        public downloadDocumentResponse(KDocDocument @return) {
+            this.@return = @return;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="getListDocumentResponse", WrapperNamespace="http://ws.signhub.example", IsWrapped=true)]
+    public class getListDocumentResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://ws.signhub.example", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public KListDocClientWin @return;
+        
+        public getListDocumentResponse() {
+        }
+        
+        public getListDocumentResponse(KListDocClientWin @return) {
+            this.@return = @return;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="regClientWinResponse", WrapperNamespace="http://ws.signhub.example", IsWrapped=true)]
+    public class regClientWinResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://ws.signhub.example", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public KDocClientResponse @return;
+        
+        public regClientWinResponse() {
+        }
+        
+        public regClientWinResponse(KDocClientResponse @return) {
+            this.@return = @return;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="uploadDocClienWinResponse", WrapperNamespace="http://ws.signhub.example", IsWrapped=true)]
+    public class uploadDocClienWinResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://ws.signhub.example", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public KDocClientResponse @return;
+        
+        public uploadDocClienWinResponse() {
+        }
+        
+        public uploadDocClienWinResponse(KDocClientResponse @return) {
+            this.@return = @return;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="uploadDocumentResponse", WrapperNamespace="http://ws.signhub.example", IsWrapped=true)]
+    public class uploadDocumentResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://ws.signhub.example", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public KDocClientResponse @return;
+        
+        public uploadDocumentResponse() {
+        }
+        
+        public uploadDocumentResponse(KDocClientResponse @return) {
+            this.@return = @return;
+        }
+    }
 }
