@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -284,24 +285,21 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
         }
 
         /// <summary>
-        /// Collects signature form fields (type 6) whose annotation property 102 is empty. A field
-        /// counts as signed when it has a non-blank value. The annotation index is used as the
-        /// form-field index too.
+        /// Collects the signature form fields (type 6) of each page. A field counts as signed when
+        /// it has a non-blank value.
         /// </summary>
         public void FindEmbeddedSignatures()
         {
-            int numOfAnnotsOnPage = 0;
             for (int pageCounter = 1; pageCounter <= PageCount; pageCounter++)
             {
                 PDFLib.SelectPage(pageCounter);
-                numOfAnnotsOnPage = PDFLib.AnnotationCount();
 
                 int numOfFormFields = PDFLib.FormFieldCount();
-                if (numOfAnnotsOnPage > 0)
+                if (numOfFormFields > 0)
                 {
-                    for (int i = 1; i <= numOfAnnotsOnPage; i++)
+                    for (int i = 1; i <= numOfFormFields; i++)
                     {
-                        if (PDFLib.GetAnnotStrProperty(i, 102) == "" && PDFLib.GetFormFieldType(i) == 6)
+                        if (PDFLib.GetFormFieldPage(i) == pageCounter && PDFLib.GetFormFieldType(i) == 6)
                         {
                             string _Label = PDFLib.GetFormFieldTitle(i);
                             var xCoord = PDFLib.GetFormFieldBound(i, 0);
@@ -381,7 +379,7 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
         }
 
         /// <summary>
-        /// Matches on exact x and y only. pageNumber is ignored.
+        /// Matches on the page and the exact x and y.
         /// </summary>
         private bool existEmbeddedSignature(int pageNumber, double x, double y)
         {
@@ -389,7 +387,7 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
 
             _embeddedSignCoord.ForEach(ssc =>
             {
-                if (ssc.x == x && ssc.y == y)
+                if (ssc.pageNumber == pageNumber && ssc.x == x && ssc.y == y)
                 {
                     retValue = true;
                 }
@@ -441,10 +439,10 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
                                 {
                                     required = true;
                                 }
-                                // Swapping "." for "," makes the parse depend on a comma-decimal
-                                // culture.
-                                double x = double.Parse(keyvalue[3].Replace(".", ","));
-                                double y = double.Parse(keyvalue[4].Replace(".", ","));
+                                // The library writes '.' decimals, so they are parsed
+                                // culture-free.
+                                double x = double.Parse(keyvalue[3], CultureInfo.InvariantCulture);
+                                double y = double.Parse(keyvalue[4], CultureInfo.InvariantCulture);
                                 if (!existEmbeddedSignature(pageCounter, x, y))
                                 {
                                     signatureValues.Add(new SigStringCoordinates(
