@@ -79,6 +79,23 @@ namespace KeFirma.Tests
         }
 
         [Fact]
+        public void PrintingWritesThePagesThroughThePrinter()
+        {
+            var engine = Open();
+
+            Assert.Equal(1, engine.PrintDefault());
+            Assert.Equal(1, engine.Print("Stampante ufficio"));
+
+            foreach (string printer in new[] { "DefaultPrinter", "Stampante ufficio" })
+            {
+                using (var printed = UglyToad.PdfPig.PdfDocument.Open(Path.Combine(Folder, printer, "fields.pdf")))
+                {
+                    Assert.Equal(2, printed.NumberOfPages);
+                }
+            }
+        }
+
+        [Fact]
         public void SignPdfSealsAFieldAndKeepsTheEarlierOne()
         {
             byte[] certificate = new KeFirmaOptions(new KeFirmaLog()).GetSignCertificate();
