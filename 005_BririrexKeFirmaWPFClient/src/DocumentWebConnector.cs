@@ -189,6 +189,8 @@ namespace Bririrex.KeFirma.WPFClient
                         this.URL += "/";
                     return this.URL + "services/ClientMode";
                 case KeFirmaClientExecutionModes.KeReception:
+                case KeFirmaClientExecutionModes.KeReceptionPrint:
+                case KeFirmaClientExecutionModes.KeReceptionPrintBadge:
                 case KeFirmaClientExecutionModes.KeAziendaPrint:
                 case KeFirmaClientExecutionModes.KeAziendaPrintBadge:
                     return this.URL;
@@ -207,6 +209,8 @@ namespace Bririrex.KeFirma.WPFClient
                 case KeFirmaClientExecutionModes.KeFirmaOrchestrator:
                     return "ClientModeHttpSoap12Endpoint";
                 case KeFirmaClientExecutionModes.KeReception:
+                case KeFirmaClientExecutionModes.KeReceptionPrint:
+                case KeFirmaClientExecutionModes.KeReceptionPrintBadge:
                 case KeFirmaClientExecutionModes.KeAziendaPrint:
                 case KeFirmaClientExecutionModes.KeAziendaPrintBadge:
                     return "ClientModePort";
@@ -271,6 +275,8 @@ namespace Bririrex.KeFirma.WPFClient
                     }
                     break;
                 case KeFirmaClientExecutionModes.KeReception:
+                case KeFirmaClientExecutionModes.KeReceptionPrint:
+                case KeFirmaClientExecutionModes.KeReceptionPrintBadge:
                 case KeFirmaClientExecutionModes.KeAziendaPrint:
                 case KeFirmaClientExecutionModes.KeAziendaPrintBadge:
                     try
@@ -393,15 +399,16 @@ namespace Bririrex.KeFirma.WPFClient
                     }
                     break;
                 case KeFirmaClientExecutionModes.KeReception:
+                case KeFirmaClientExecutionModes.KeReceptionPrint:
+                case KeFirmaClientExecutionModes.KeReceptionPrintBadge:
                 case KeFirmaClientExecutionModes.KeAziendaPrint:
                 case KeFirmaClientExecutionModes.KeAziendaPrintBadge:
                     try
                     {
                         Bririrex.KeFirma.WPFComponents.KeReception.ClientModeService.ClientModeClient client = new Bririrex.KeFirma.WPFComponents.KeReception.ClientModeService.ClientModeClient(endpoint, new EndpointAddress(url));
                         Bririrex.KeFirma.WPFComponents.KeReception.ClientModeService.docDocument receptionDoc = null;
-                        // The inner switch only handles KeReception. For the azienda modes
-                        // receptionDoc stays null, and the write below throws, which leads to
-                        // Exit.
+                        // The printsign modes (reception and azienda) take the document to print
+                        // and sign, the printbadge modes the badge.
                         switch (ClientExecMode)
                         {
                             case KeFirmaClientExecutionModes.KeReception:
@@ -409,10 +416,12 @@ namespace Bririrex.KeFirma.WPFClient
                                 receptionDoc = client.downloadDocument(Convert.ToInt32(DocumentID));
                                 break;
                             case KeFirmaClientExecutionModes.KeReceptionPrint:
+                            case KeFirmaClientExecutionModes.KeAziendaPrint:
                                 this._keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "downloading document " + DocumentID);
                                 receptionDoc = client.printSign(Convert.ToInt32(DocumentID));
                                 break;
                             case KeFirmaClientExecutionModes.KeReceptionPrintBadge:
+                            case KeFirmaClientExecutionModes.KeAziendaPrintBadge:
                                 this._keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "downloading badge " + DocumentID);
                                 receptionDoc = client.printBadge(Convert.ToInt32(DocumentID));
                                 break;
