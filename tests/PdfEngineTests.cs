@@ -96,12 +96,12 @@ namespace KeFirma.Tests
         }
 
         [Fact]
-        public void SignPdfSealsAFieldAndKeepsTheEarlierOne()
+        public void SignPdfSealsTheFieldsAndKeepsTheEarlierOne()
         {
             byte[] certificate = new KeFirmaOptions(new KeFirmaLog()).GetSignCertificate();
             var engine = Open(certificate, certificate);
-            var first = new Signature { ImageData = File.ReadAllBytes(Path.Combine(Folder, "data", "sign.png")), BiometricDatas = "FLAT", CaptureDevice = "Mouse" };
-            var second = new Signature(first.Id + "-2") { ImageData = first.ImageData, BiometricDatas = "[{\"X\":1}]", CaptureDevice = "Pen" };
+            var first = new Signature("Firma1") { ImageData = File.ReadAllBytes(Path.Combine(Folder, "data", "sign.png")), BiometricDatas = "FLAT", CaptureDevice = "Mouse" };
+            var second = new Signature { ImageData = first.ImageData, BiometricDatas = "[{\"X\":1}]", CaptureDevice = "Pen" };
 
             engine.SignPdf(first, new Rect(200, 100, 200, 80));
             engine.SignPdf(second, new Rect(200, 1166, 200, 80));
