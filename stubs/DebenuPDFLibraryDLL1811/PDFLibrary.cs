@@ -438,7 +438,7 @@ namespace DebenuPDFLibraryDLL1811
             public byte[] Sign()
             {
                 var signer = new PdfSharpDefaultSigner(Certificate, PdfMessageDigestType.SHA256, null);
-                int contentsLength = 2 * signer.GetSignatureSizeAsync().GetAwaiter().GetResult() + 2;
+                string contentsPlaceholder = "<" + new string('0', 2 * signer.GetSignatureSizeAsync().GetAwaiter().GetResult()) + ">";
                 byte[] prepared;
                 using (var document = PdfReader.Open(new MemoryStream(Input), PdfDocumentOpenMode.Modify))
                 {
@@ -467,7 +467,7 @@ namespace DebenuPDFLibraryDLL1811
                         signature.Elements["/" + entry.Key] = new PdfString(entry.Value);
                     }
                     signature.Elements["/ByteRange"] = new PdfLiteral(ByteRangePlaceholder);
-                    signature.Elements["/Contents"] = new PdfLiteral("<" + new string('0', contentsLength - 2) + ">");
+                    signature.Elements["/Contents"] = new PdfLiteral(contentsPlaceholder);
                     document.Internals.AddObject(signature);
 
                     var field = new PdfDictionary(document);
@@ -498,7 +498,7 @@ namespace DebenuPDFLibraryDLL1811
                     document.Save(output, false);
                     prepared = output.ToArray();
                 }
-                return SealSignature(prepared, signer, contentsLength);
+                return SealSignature(prepared, signer, contentsPlaceholder);
             }
 
             /// <summary>
@@ -537,13 +537,13 @@ namespace DebenuPDFLibraryDLL1811
             /// <summary>
             /// Fills the byte range and the signature of the whole file but the contents string.
             /// </summary>
-            private static byte[] SealSignature(byte[] pdf, PdfSharpDefaultSigner signer, int contentsLength)
+            private static byte[] SealSignature(byte[] pdf, PdfSharpDefaultSigner signer, string contentsPlaceholder)
             {
                 Encoding latin1 = Encoding.GetEncoding("ISO-8859-1");
                 string text = latin1.GetString(pdf);
                 int byteRangeStart = text.LastIndexOf(ByteRangePlaceholder, StringComparison.Ordinal);
-                int contentsStart = text.LastIndexOf("<" + new string('0', contentsLength - 2) + ">", StringComparison.Ordinal);
-                int contentsEnd = contentsStart + contentsLength;
+                int contentsStart = text.LastIndexOf(contentsPlaceholder, StringComparison.Ordinal);
+                int contentsEnd = contentsStart + contentsPlaceholder.Length;
                 string byteRange = string.Format(CultureInfo.InvariantCulture, "[0 {0} {1} {2}]", contentsStart, contentsEnd, pdf.Length - contentsEnd);
                 latin1.GetBytes(byteRange.PadRight(ByteRangePlaceholder.Length)).CopyTo(pdf, byteRangeStart);
 
