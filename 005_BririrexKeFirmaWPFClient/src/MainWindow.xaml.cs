@@ -146,13 +146,22 @@ namespace Bririrex.KeFirma.WPFClient
             }
         }
 
-        private void DocumentiButton_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// A connector for the user's own documents on the orchestrator, with the options' account.
+        /// </summary>
+        private DocumentWebConnector UserConnector(DocumentWebConnector.DocumentWebConnectorAction action)
         {
             var connector = new DocumentWebConnector { Owner = this };
-            connector.Action = DocumentWebConnector.DocumentWebConnectorAction.GetDocumentList;
+            connector.Action = action;
             connector.URL = _keFirmaOptions.URL;
             connector.Username = _keFirmaOptions.username;
             connector.Password = _keFirmaOptions.password;
+            return connector;
+        }
+
+        private void DocumentiButton_Click(object sender, RoutedEventArgs e)
+        {
+            var connector = UserConnector(DocumentWebConnector.DocumentWebConnectorAction.GetDocumentList);
             connector.CodiceTablet = _keFirmaOptions.codiceTablet;
             connector.ShowDialog();
             DocumentList.ItemsSource = connector.DocumentList;
@@ -163,11 +172,7 @@ namespace Bririrex.KeFirma.WPFClient
         {
             if (DocumentList.SelectedItem is DataRowView row)
             {
-                var connector = new DocumentWebConnector { Owner = this };
-                connector.Action = DocumentWebConnector.DocumentWebConnectorAction.UserDownload;
-                connector.URL = _keFirmaOptions.URL;
-                connector.Username = _keFirmaOptions.username;
-                connector.Password = _keFirmaOptions.password;
+                var connector = UserConnector(DocumentWebConnector.DocumentWebConnectorAction.UserDownload);
                 connector.DocumentID = row["id"].ToString();
                 connector.ShowDialog();
                 _userDocumentID = connector.DocumentID;
@@ -189,22 +194,18 @@ namespace Bririrex.KeFirma.WPFClient
 
             if (_userDocumentID != null || IsServiceMode)
             {
-                var connector = new DocumentWebConnector { Owner = this, UploadingDocumentPath = PdfViewer.PdfTempPath };
+                DocumentWebConnector connector;
                 if (_userDocumentID != null)
                 {
-                    connector.Action = DocumentWebConnector.DocumentWebConnectorAction.UserUpload;
-                    connector.URL = _keFirmaOptions.URL;
-                    connector.Username = _keFirmaOptions.username;
-                    connector.Password = _keFirmaOptions.password;
+                    connector = UserConnector(DocumentWebConnector.DocumentWebConnectorAction.UserUpload);
                     connector.DocumentID = _userDocumentID;
                 }
                 else
                 {
+                    connector = new DocumentWebConnector { Owner = this, ClientExecMode = _inspector.ClientExecMode, URL = _inspector.WebURL, DocumentID = _inspector.WebDocumentID };
                     connector.Action = DocumentWebConnector.DocumentWebConnectorAction.Upload;
-                    connector.ClientExecMode = _inspector.ClientExecMode;
-                    connector.URL = _inspector.WebURL;
-                    connector.DocumentID = _inspector.WebDocumentID;
                 }
+                connector.UploadingDocumentPath = PdfViewer.PdfTempPath;
                 connector.ShowDialog();
             }
             else
