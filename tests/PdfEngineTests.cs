@@ -107,6 +107,8 @@ namespace KeFirma.Tests
             engine.SignPdf(second, new Rect(200, 1166, 200, 80));
 
             byte[] signedPdf = File.ReadAllBytes(engine.PdfTempPath);
+            byte[] unsignedPdf = File.ReadAllBytes(Source);
+            Assert.Equal(unsignedPdf, signedPdf.Take(unsignedPdf.Length));
             using (var document = UglyToad.PdfPig.PdfDocument.Open(signedPdf))
             {
                 Assert.True(document.TryGetForm(out AcroForm form));
@@ -126,10 +128,11 @@ namespace KeFirma.Tests
                 Assert.Equal(Sha1(Source), (string)metadata["sha1"]);
                 Assert.Equal("Pen", (string)metadata["capturedevice"]);
                 Assert.Equal(second.BiometricDatas, (string)metadata["signaturedata"]);
-                VerifySignature(signedPdf, signature);
+                Assert.Equal(signedPdf.Length, VerifySignature(signedPdf, signature));
 
                 var flat = SignatureDictionary(document, firstField);
                 Assert.Equal("FLAT", (string)Decrypt(((StringToken)flat.Data["KeFirmaESDC_FLAT"]).Data, certificate)["signaturedata"]);
+                VerifySignature(signedPdf, flat);
             }
         }
 
@@ -160,18 +163,21 @@ namespace KeFirma.Tests
         }
 
         /// <summary>
-        /// The detached signature covers the byte range, which is the whole file but the contents.
+        /// The byte range is the file as it was signed but its own contents, which lie in the gap; the
+        /// detached signature covers it. Answers where the range ends.
         /// </summary>
-        private static void VerifySignature(byte[] pdf, DictionaryToken signature)
+        private static int VerifySignature(byte[] pdf, DictionaryToken signature)
         {
             var range = ((ArrayToken)signature.Data["ByteRange"]).Data.Cast<NumericToken>().Select(n => n.Int).ToArray();
             Assert.Equal(0, range[0]);
-            Assert.Equal(pdf.Length, range[2] + range[3]);
+            byte[] contents = ((HexToken)signature.Data["Contents"]).Bytes.ToArray();
+            Assert.Equal("<" + BitConverter.ToString(contents).Replace("-", "") + ">", Encoding.ASCII.GetString(pdf, range[1], range[2] - range[1]), true);
             byte[] signedBytes = pdf.Skip(range[0]).Take(range[1]).Concat(pdf.Skip(range[2]).Take(range[3])).ToArray();
             var cms = new SignedCms(new ContentInfo(signedBytes), true);
-            cms.Decode(((HexToken)signature.Data["Contents"]).Bytes.ToArray());
+            cms.Decode(contents);
             cms.CheckSignature(true);
             Assert.Contains("KeFirma Demo", cms.SignerInfos[0].Certificate.Subject);
+            return range[2] + range[3];
         }
     }
 }

@@ -1,5 +1,6 @@
 // Replacement for the Windows PDF library DLL that PdfEngine calls, which can't be had here. It has
-// only the members PdfEngine calls. Reading hands on to PdfPig, writing and signing to PDFsharp.
+// only the members PdfEngine calls. Reading and the signed update's objects hand on to PdfPig, the
+// PKCS#7 signature and the printed copy to PDFsharp.
 // Page rendering and printing are plain stand-ins: the renderer paints the page white, the printer
 // writes the printed pages as a PDF into a folder named after the printer beside this assembly.
 using System;
@@ -11,14 +12,13 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.Advanced;
 using PdfSharp.Pdf.IO;
 using PdfSharp.Pdf.Signatures;
 using UglyToad.PdfPig.AcroForms;
 using UglyToad.PdfPig.AcroForms.Fields;
+using UglyToad.PdfPig.Core;
 using UglyToad.PdfPig.Tokens;
+using UglyToad.PdfPig.Writer;
 using PigDocument = UglyToad.PdfPig.PdfDocument;
 
 namespace DebenuPDFLibraryDLL1811
@@ -314,7 +314,7 @@ namespace DebenuPDFLibraryDLL1811
         /// </summary>
         public int SetSignProcessFieldBounds(int id, double left, double top, double width, double height)
         {
-            return WithProcess(id, p => p.Bounds = new PdfRectangle(new XRect(left, top - height, width, height)));
+            return WithProcess(id, p => p.Bounds = new[] { left, top - height, left + width, top });
         }
 
         public int SetSignProcessFieldImageFromString(int id, byte[] image, int options)
@@ -328,8 +328,9 @@ namespace DebenuPDFLibraryDLL1811
         }
 
         /// <summary>
-        /// Writes the signed document: an unsigned field of the same name is replaced by the signed
-        /// one. Answers 1, or 0 on failure.
+        /// Writes the input unchanged, then an incremental update that adds the signed field, so that
+        /// earlier signatures stay valid; an unsigned field of the same name becomes the signed one.
+        /// Answers 1, or 0 on failure.
         /// </summary>
         public int EndSignProcessToFile(int id, string outputFileName)
         {
@@ -373,40 +374,127 @@ namespace DebenuPDFLibraryDLL1811
             public X509Certificate2 Certificate;
             public string FieldName = "Signature1";
             public readonly Dictionary<string, string> CustomEntries = new Dictionary<string, string>();
-            public PdfRectangle Bounds = new PdfRectangle();
+            public double[] Bounds = new double[4];
             public byte[] Image;
             public bool Locked;
+
+            private readonly List<KeyValuePair<IndirectReference, byte[]>> _objects = new List<KeyValuePair<IndirectReference, byte[]>>();
+            private long _size;
+
+            /// <summary>
+            /// The input unchanged, then one incremental update: the signature dictionary, the field
+            /// with its appearance, the page that shows it and the form that lists it.
+            /// </summary>
+            public byte[] Sign()
+            {
+                var signer = new PdfSharpDefaultSigner(Certificate, PdfMessageDigestType.SHA256, null);
+                string contentsPlaceholder = "<" + new string('0', 2 * signer.GetSignatureSizeAsync().GetAwaiter().GetResult()) + ">";
+                using (var document = PigDocument.Open(Input))
+                {
+                    var structure = document.Structure;
+                    _size = structure.Trailer.Size;
+                    IToken Resolve(IToken token) => token is IndirectReferenceToken reference ? structure.GetObject(reference.Data).Data : token;
+                    List<IndirectReference> PageReferences(IndirectReference node) =>
+                        ((DictionaryToken)Resolve(new IndirectReferenceToken(node))).TryGet(NameToken.Kids, out ArrayToken kids)
+                            ? kids.Data.OfType<IndirectReferenceToken>().SelectMany(kid => PageReferences(kid.Data)).ToList()
+                            : new List<IndirectReference> { node };
+                    List<IToken> Items(DictionaryToken dictionary, string key) =>
+                        dictionary.Data.TryGetValue(key, out IToken array) ? ((ArrayToken)Resolve(array)).Data.ToList() : new List<IToken>();
+
+                    var catalogReference = structure.Trailer.Root;
+                    var catalog = (DictionaryToken)Resolve(new IndirectReferenceToken(catalogReference));
+                    catalog.Data.TryGetValue("AcroForm", out IToken acroFormToken);
+                    var acroForm = acroFormToken == null ? new DictionaryToken(new Dictionary<NameToken, IToken>()) : (DictionaryToken)Resolve(acroFormToken);
+                    var fields = Items(acroForm, "Fields");
+                    var unsignedField = fields.OfType<IndirectReferenceToken>().FirstOrDefault(f => Resolve(f) is DictionaryToken old
+                        && old.TryGet(NameToken.T, out StringToken title) && title.Data == FieldName && !old.ContainsKey(NameToken.V));
+
+                    var signatureEntries = new Dictionary<string, IToken>
+                    {
+                        ["Type"] = NameToken.Create("Sig"),
+                        ["Filter"] = NameToken.Create("Adobe.PPKLite"),
+                        ["SubFilter"] = NameToken.Create("adbe.pkcs7.detached"),
+                        ["M"] = new StringToken(DateTime.UtcNow.ToString("'D:'yyyyMMddHHmmss'Z'", CultureInfo.InvariantCulture)),
+                        ["Reason"] = new StringToken(Reason),
+                        ["Location"] = new StringToken(Location),
+                        ["ContactInfo"] = new StringToken(ContactInfo),
+                    };
+                    foreach (var entry in CustomEntries)
+                    {
+                        signatureEntries[entry.Key] = new StringToken(entry.Value);
+                    }
+                    byte[] written = Write(Dictionary(signatureEntries));
+                    var signature = Add(written.Take(written.Length - 2)
+                        .Concat(Encoding.ASCII.GetBytes("/ByteRange " + ByteRangePlaceholder + " /Contents " + contentsPlaceholder + " >>")).ToArray());
+
+                    var fieldReference = unsignedField?.Data ?? new IndirectReference(_size++, 0);
+                    var pageReference = PageReferences(((IndirectReferenceToken)catalog.Data["Pages"]).Data)[Page - 1];
+                    Put(fieldReference, Dictionary(new Dictionary<string, IToken>
+                    {
+                        ["FT"] = NameToken.Create("Sig"),
+                        ["T"] = new StringToken(FieldName),
+                        ["Ff"] = new NumericToken(Locked ? 1 : 0),
+                        ["V"] = new IndirectReferenceToken(signature),
+                        ["Type"] = NameToken.Create("Annot"),
+                        ["Subtype"] = NameToken.Create("Widget"),
+                        ["F"] = new NumericToken(4),
+                        ["P"] = new IndirectReferenceToken(pageReference),
+                        ["Rect"] = Numbers(Bounds),
+                        ["AP"] = Dictionary(new Dictionary<string, IToken> { ["N"] = new IndirectReferenceToken(CreateAppearance()) }),
+                    }));
+
+                    var page = (DictionaryToken)Resolve(new IndirectReferenceToken(pageReference));
+                    Put(pageReference, page.With("Annots", WithReference(Items(page, "Annots"), fieldReference)));
+                    acroForm = acroForm.With("Fields", WithReference(fields, fieldReference)).With("SigFlags", new NumericToken(3));
+                    if (acroFormToken is IndirectReferenceToken acroFormReference)
+                    {
+                        Put(acroFormReference.Data, acroForm);
+                    }
+                    else
+                    {
+                        Put(catalogReference, catalog.With("AcroForm", acroForm));
+                    }
+
+                    var trailer = new Dictionary<string, IToken>
+                    {
+                        ["Size"] = new NumericToken(_size),
+                        ["Root"] = new IndirectReferenceToken(catalogReference),
+                        ["Prev"] = new NumericToken(LastStartXref()),
+                    };
+                    if (structure.Trailer.Info != null)
+                    {
+                        trailer["Info"] = structure.Trailer.Info;
+                    }
+                    return SealSignature(WriteUpdate(Dictionary(trailer)), signer, contentsPlaceholder);
+                }
+            }
 
             /// <summary>
             /// The appearance: the image stretched over the field.
             /// </summary>
-            private PdfDictionary CreateAppearance(PdfSharp.Pdf.PdfDocument document)
+            private IndirectReference CreateAppearance()
             {
-                double width = Bounds.Width, height = Bounds.Height;
-                var appearance = new PdfDictionary(document);
-                appearance.Elements["/Type"] = new PdfName("/XObject");
-                appearance.Elements["/Subtype"] = new PdfName("/Form");
-                appearance.Elements["/BBox"] = new PdfRectangle(new XRect(0, 0, width, height));
-                var xObjects = new PdfDictionary(document);
+                double width = Bounds[2] - Bounds[0], height = Bounds[3] - Bounds[1];
+                var xObjects = new Dictionary<string, IToken>();
                 string content = "";
                 if (Image != null)
                 {
-                    var image = CreateImage(document);
-                    xObjects.Elements["/Im0"] = image.Reference;
+                    xObjects["Im0"] = new IndirectReferenceToken(CreateImage());
                     content = string.Format(CultureInfo.InvariantCulture, "q {0} 0 0 {1} 0 0 cm /Im0 Do Q", width, height);
                 }
-                var resources = new PdfDictionary(document);
-                resources.Elements["/XObject"] = xObjects;
-                appearance.Elements["/Resources"] = resources;
-                appearance.CreateStream(Encoding.ASCII.GetBytes(content));
-                document.Internals.AddObject(appearance);
-                return appearance;
+                return Add(Stream(new Dictionary<string, IToken>
+                {
+                    ["Type"] = NameToken.Create("XObject"),
+                    ["Subtype"] = NameToken.Create("Form"),
+                    ["BBox"] = Numbers(new[] { 0, 0, width, height }),
+                    ["Resources"] = Dictionary(new Dictionary<string, IToken> { ["XObject"] = Dictionary(xObjects) }),
+                }, Encoding.ASCII.GetBytes(content)));
             }
 
             /// <summary>
             /// The image as RGB samples, transparent parts on white.
             /// </summary>
-            private PdfDictionary CreateImage(PdfSharp.Pdf.PdfDocument document)
+            private IndirectReference CreateImage()
             {
                 using (var bitmap = new Bitmap(new MemoryStream(Image)))
                 {
@@ -422,116 +510,99 @@ namespace DebenuPDFLibraryDLL1811
                             samples[offset + 2] = (byte)(255 - (255 - pixel.B) * pixel.A / 255);
                         }
                     }
-                    var image = new PdfDictionary(document);
-                    image.Elements["/Type"] = new PdfName("/XObject");
-                    image.Elements["/Subtype"] = new PdfName("/Image");
-                    image.Elements["/Width"] = new PdfInteger(bitmap.Width);
-                    image.Elements["/Height"] = new PdfInteger(bitmap.Height);
-                    image.Elements["/ColorSpace"] = new PdfName("/DeviceRGB");
-                    image.Elements["/BitsPerComponent"] = new PdfInteger(8);
-                    image.CreateStream(samples);
-                    document.Internals.AddObject(image);
-                    return image;
+                    return Add(Stream(new Dictionary<string, IToken>
+                    {
+                        ["Type"] = NameToken.Create("XObject"),
+                        ["Subtype"] = NameToken.Create("Image"),
+                        ["Width"] = new NumericToken(bitmap.Width),
+                        ["Height"] = new NumericToken(bitmap.Height),
+                        ["ColorSpace"] = NameToken.Create("DeviceRGB"),
+                        ["BitsPerComponent"] = new NumericToken(8),
+                    }, samples));
                 }
-            }
-
-            public byte[] Sign()
-            {
-                var signer = new PdfSharpDefaultSigner(Certificate, PdfMessageDigestType.SHA256, null);
-                string contentsPlaceholder = "<" + new string('0', 2 * signer.GetSignatureSizeAsync().GetAwaiter().GetResult()) + ">";
-                byte[] prepared;
-                using (var document = PdfReader.Open(new MemoryStream(Input), PdfDocumentOpenMode.Modify))
-                {
-                    PdfPage page = document.Pages[Page - 1];
-                    var acroForm = document.Internals.Catalog.Elements.GetDictionary("/AcroForm");
-                    if (acroForm == null)
-                    {
-                        acroForm = new PdfDictionary(document);
-                        acroForm.Elements["/Fields"] = new PdfArray(document);
-                        document.Internals.AddObject(acroForm);
-                        document.Internals.Catalog.Elements["/AcroForm"] = acroForm.Reference;
-                    }
-                    RemoveUnsignedField(document, acroForm.Elements.GetArray("/Fields"));
-                    acroForm.Elements["/SigFlags"] = new PdfInteger(3);
-
-                    var signature = new PdfDictionary(document);
-                    signature.Elements["/Type"] = new PdfName("/Sig");
-                    signature.Elements["/Filter"] = new PdfName("/Adobe.PPKLite");
-                    signature.Elements["/SubFilter"] = new PdfName("/adbe.pkcs7.detached");
-                    signature.Elements["/M"] = new PdfDate(DateTime.Now);
-                    signature.Elements["/Reason"] = new PdfString(Reason);
-                    signature.Elements["/Location"] = new PdfString(Location);
-                    signature.Elements["/ContactInfo"] = new PdfString(ContactInfo);
-                    foreach (var entry in CustomEntries)
-                    {
-                        signature.Elements["/" + entry.Key] = new PdfString(entry.Value);
-                    }
-                    signature.Elements["/ByteRange"] = new PdfLiteral(ByteRangePlaceholder);
-                    signature.Elements["/Contents"] = new PdfLiteral(contentsPlaceholder);
-                    document.Internals.AddObject(signature);
-
-                    var field = new PdfDictionary(document);
-                    field.Elements["/FT"] = new PdfName("/Sig");
-                    field.Elements["/T"] = new PdfString(FieldName);
-                    field.Elements["/Ff"] = new PdfInteger(Locked ? 1 : 0);
-                    field.Elements["/V"] = signature.Reference;
-                    field.Elements["/Type"] = new PdfName("/Annot");
-                    field.Elements["/Subtype"] = new PdfName("/Widget");
-                    field.Elements["/F"] = new PdfInteger(4);
-                    field.Elements["/P"] = page.Reference;
-                    field.Elements["/Rect"] = Bounds;
-                    var appearances = new PdfDictionary(document);
-                    appearances.Elements["/N"] = CreateAppearance(document).Reference;
-                    field.Elements["/AP"] = appearances;
-                    document.Internals.AddObject(field);
-
-                    var annotations = page.Elements.GetArray("/Annots");
-                    if (annotations == null)
-                    {
-                        annotations = new PdfArray(document);
-                        page.Elements["/Annots"] = annotations;
-                    }
-                    annotations.Elements.Add(field.Reference);
-                    acroForm.Elements.GetArray("/Fields").Elements.Add(field.Reference);
-
-                    var output = new MemoryStream();
-                    document.Save(output, false);
-                    prepared = output.ToArray();
-                }
-                return SealSignature(prepared, signer, contentsPlaceholder);
             }
 
             /// <summary>
-            /// Drops a field of the same name that holds no signature, with its widgets on the pages.
+            /// Where the input's newest cross-reference section starts, as its last startxref says.
             /// </summary>
-            private void RemoveUnsignedField(PdfSharp.Pdf.PdfDocument document, PdfArray fields)
+            private long LastStartXref()
             {
-                foreach (var item in fields.Elements.ToList())
+                int tailLength = Math.Min(1024, Input.Length);
+                string tail = Encoding.ASCII.GetString(Input, Input.Length - tailLength, tailLength);
+                string offset = tail.Substring(tail.LastIndexOf("startxref", StringComparison.Ordinal) + "startxref".Length).TrimStart();
+                return long.Parse(new string(offset.TakeWhile(char.IsDigit).ToArray()), CultureInfo.InvariantCulture);
+            }
+
+            private static DictionaryToken Dictionary(Dictionary<string, IToken> entries)
+            {
+                return new DictionaryToken(entries.ToDictionary(e => NameToken.Create(e.Key), e => e.Value));
+            }
+
+            private static StreamToken Stream(Dictionary<string, IToken> entries, byte[] data)
+            {
+                entries["Length"] = new NumericToken(data.Length);
+                return new StreamToken(Dictionary(entries), data);
+            }
+
+            private static ArrayToken Numbers(IEnumerable<double> values)
+            {
+                return new ArrayToken(values.Select(v => (IToken)new NumericToken(v)).ToList());
+            }
+
+            private static ArrayToken WithReference(List<IToken> items, IndirectReference reference)
+            {
+                if (!items.OfType<IndirectReferenceToken>().Any(item => item.Data == reference))
                 {
-                    var old = (item as PdfReference)?.Value as PdfDictionary ?? item as PdfDictionary;
-                    if (old == null || old.Elements.GetString("/T") != FieldName || old.Elements.ContainsKey("/V"))
-                    {
-                        continue;
-                    }
-                    fields.Elements.Remove(item);
-                    var kids = old.Elements.GetArray("/Kids");
-                    var widgets = new List<PdfDictionary> { old };
-                    if (kids != null)
-                    {
-                        widgets.AddRange(kids.Elements.Select(k => (k as PdfReference)?.Value as PdfDictionary).Where(k => k != null));
-                    }
-                    foreach (PdfPage page in document.Pages)
-                    {
-                        var annotations = page.Elements.GetArray("/Annots");
-                        foreach (var annotation in annotations?.Elements.ToList() ?? new List<PdfItem>())
-                        {
-                            if (widgets.Contains((annotation as PdfReference)?.Value as PdfDictionary))
-                            {
-                                annotations.Elements.Remove(annotation);
-                            }
-                        }
-                    }
+                    items.Add(new IndirectReferenceToken(reference));
                 }
+                return new ArrayToken(items);
+            }
+
+            private static byte[] Write(IToken token)
+            {
+                var output = new MemoryStream();
+                TokenWriter.Instance.WriteToken(token, output);
+                return output.ToArray();
+            }
+
+            private IndirectReference Add(IToken token)
+            {
+                return Add(Write(token));
+            }
+
+            private IndirectReference Add(byte[] body)
+            {
+                var reference = new IndirectReference(_size++, 0);
+                _objects.Add(new KeyValuePair<IndirectReference, byte[]>(reference, body));
+                return reference;
+            }
+
+            private void Put(IndirectReference reference, IToken token)
+            {
+                _objects.Add(new KeyValuePair<IndirectReference, byte[]>(reference, Write(token)));
+            }
+
+            /// <summary>
+            /// The input, the objects of the update, their cross-reference section and a trailer that
+            /// points back at the input's.
+            /// </summary>
+            private byte[] WriteUpdate(DictionaryToken trailer)
+            {
+                var output = new MemoryStream();
+                output.Write(Input, 0, Input.Length);
+                var xref = new StringBuilder("xref\n");
+                foreach (var item in _objects)
+                {
+                    output.WriteByte((byte)'\n');
+                    xref.AppendFormat(CultureInfo.InvariantCulture, "{0} 1\n{1:D10} {2:D5} n\r\n", item.Key.ObjectNumber, output.Position, item.Key.Generation);
+                    TokenWriter.Instance.WriteObject(item.Key.ObjectNumber, item.Key.Generation, item.Value, output);
+                }
+                long xrefOffset = output.Position;
+                output.Write(Encoding.ASCII.GetBytes(xref + "trailer\n"), 0, xref.Length + 8);
+                TokenWriter.Instance.WriteToken(trailer, output);
+                byte[] end = Encoding.ASCII.GetBytes("\nstartxref\n" + xrefOffset + "\n%%EOF\n");
+                output.Write(end, 0, end.Length);
+                return output.ToArray();
             }
 
             /// <summary>
