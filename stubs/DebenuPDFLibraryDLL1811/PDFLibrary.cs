@@ -394,15 +394,16 @@ namespace DebenuPDFLibraryDLL1811
                     var structure = document.Structure;
                     _size = structure.Trailer.Size;
                     IToken Resolve(IToken token) => token is IndirectReferenceToken reference ? structure.GetObject(reference.Data).Data : token;
+                    DictionaryToken Object(IndirectReference reference) => (DictionaryToken)structure.GetObject(reference).Data;
                     List<IndirectReference> PageReferences(IndirectReference node) =>
-                        ((DictionaryToken)Resolve(new IndirectReferenceToken(node))).TryGet(NameToken.Kids, out ArrayToken kids)
+                        Object(node).TryGet(NameToken.Kids, out ArrayToken kids)
                             ? kids.Data.OfType<IndirectReferenceToken>().SelectMany(kid => PageReferences(kid.Data)).ToList()
                             : new List<IndirectReference> { node };
                     List<IToken> Items(DictionaryToken dictionary, string key) =>
                         dictionary.Data.TryGetValue(key, out IToken array) ? ((ArrayToken)Resolve(array)).Data.ToList() : new List<IToken>();
 
                     var catalogReference = structure.Trailer.Root;
-                    var catalog = (DictionaryToken)Resolve(new IndirectReferenceToken(catalogReference));
+                    var catalog = Object(catalogReference);
                     catalog.Data.TryGetValue("AcroForm", out IToken acroFormToken);
                     var acroForm = acroFormToken == null ? new DictionaryToken(new Dictionary<NameToken, IToken>()) : (DictionaryToken)Resolve(acroFormToken);
                     var fields = Items(acroForm, "Fields");
@@ -443,7 +444,7 @@ namespace DebenuPDFLibraryDLL1811
                         ["AP"] = Dictionary(new Dictionary<string, IToken> { ["N"] = new IndirectReferenceToken(CreateAppearance()) }),
                     }));
 
-                    var page = (DictionaryToken)Resolve(new IndirectReferenceToken(pageReference));
+                    var page = Object(pageReference);
                     Put(pageReference, page.With("Annots", WithReference(Items(page, "Annots"), fieldReference)));
                     acroForm = acroForm.With("Fields", WithReference(fields, fieldReference)).With("SigFlags", new NumericToken(3));
                     if (acroFormToken is IndirectReferenceToken acroFormReference)
@@ -589,6 +590,11 @@ namespace DebenuPDFLibraryDLL1811
             private byte[] WriteUpdate(DictionaryToken trailer)
             {
                 var output = new MemoryStream();
+                void WriteText(string text)
+                {
+                    byte[] bytes = Encoding.ASCII.GetBytes(text);
+                    output.Write(bytes, 0, bytes.Length);
+                }
                 output.Write(Input, 0, Input.Length);
                 var xref = new StringBuilder("xref\n");
                 foreach (var item in _objects)
@@ -598,10 +604,9 @@ namespace DebenuPDFLibraryDLL1811
                     TokenWriter.Instance.WriteObject(item.Key.ObjectNumber, item.Key.Generation, item.Value, output);
                 }
                 long xrefOffset = output.Position;
-                output.Write(Encoding.ASCII.GetBytes(xref + "trailer\n"), 0, xref.Length + 8);
+                WriteText(xref + "trailer\n");
                 TokenWriter.Instance.WriteToken(trailer, output);
-                byte[] end = Encoding.ASCII.GetBytes("\nstartxref\n" + xrefOffset + "\n%%EOF\n");
-                output.Write(end, 0, end.Length);
+                WriteText("\nstartxref\n" + xrefOffset + "\n%%EOF\n");
                 return output.ToArray();
             }
 
