@@ -4,6 +4,7 @@ using Bririrex.KeFirma.Core;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -206,7 +207,8 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
             {
                 PDFLib.SetSignProcessInfo(newFileID, "KeFirma Document Integrity Seal", "", "info@docseal.example");
                 PDFLib.SetSignProcessFieldPage(newFileID, PDFPage);
-                PDFLib.SetSignProcessPFXFromString(newFileID, _padesCertificate, "YOUR_PFX_PASSWORD");
+                // The certificate password comes from the pfxpassword setting of the application's config.
+                PDFLib.SetSignProcessPFXFromString(newFileID, _padesCertificate, ConfigurationManager.AppSettings["pfxpassword"]);
                 PDFLib.SetSignProcessField(newFileID, signature.DigitalSignatureFieldName);
                 PDFLib.SetSignProcessCustomDict(newFileID, keyKeFirmaESDC, metadataEncrypted, 0);
                 PDFLib.SetSignProcessFieldBounds(newFileID, coordinates.Left, coordinates.Top, coordinates.Width, coordinates.Height);
