@@ -156,13 +156,15 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
                     PDFLib.RenderPageToDC(dpi, pageNo, hdc);
                     grid.ReleaseHdc(hdc);
                 }
-                yield return BmpToBmpSource(bmp, dpi);
+                BitmapSource pageSource = BmpToBmpSource(bmp, dpi);
+                bmp.Dispose();
+                yield return pageSource;
             }
         }
 
         /// <summary>
         /// Copies the pixels into the BitmapSource before UnlockBits, because the locked buffer is
-        /// only valid until then. The Bitmap itself is not disposed here.
+        /// only valid until then. AsBitmapSource disposes the Bitmap once the copy is made.
         /// </summary>
         private static BitmapSource BmpToBmpSource(Bitmap bitmap, double dpi)
         {
