@@ -433,8 +433,12 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
                         {
                             // Field 11 holds the word text and fields 3 and 4 its position. The
                             // split limit of 12 keeps any commas inside the text in the last
-                            // field.
+                            // field. A shorter line is skipped, and the page's other lines are read.
                             var keyvalue = line.Split(new[] { ',' }, 12);
+                            if (keyvalue.Length < 12)
+                            {
+                                continue;
+                            }
                             var labelText = keyvalue[11].Replace("\"", "");
                             bool required = false;
                             if (labelText.StartsWith("`sig"))
@@ -444,10 +448,11 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
                                     required = true;
                                 }
                                 // The library writes '.' decimals, so they are parsed
-                                // culture-free.
-                                double x = double.Parse(keyvalue[3], CultureInfo.InvariantCulture);
-                                double y = double.Parse(keyvalue[4], CultureInfo.InvariantCulture);
-                                if (!existEmbeddedSignature(pageCounter, x, y))
+                                // culture-free; a marker whose place does not parse is skipped.
+                                double x, y;
+                                if (double.TryParse(keyvalue[3], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                                    && double.TryParse(keyvalue[4], NumberStyles.Float, CultureInfo.InvariantCulture, out y)
+                                    && !existEmbeddedSignature(pageCounter, x, y))
                                 {
                                     signatureValues.Add(new SigStringCoordinates(
                                         pageCounter,
