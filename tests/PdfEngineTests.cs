@@ -9,6 +9,7 @@ using System.Windows;
 using Bririrex.KeFirma.Core;
 using Bririrex.KeFirma.Logic.PdfEngines;
 using Bririrex.KeFirma.WPFClient;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UglyToad.PdfPig.AcroForms;
 using UglyToad.PdfPig.AcroForms.Fields;
@@ -101,7 +102,7 @@ namespace KeFirma.Tests
             byte[] certificate = new KeFirmaOptions(new KeFirmaLog()).GetSignCertificate();
             var engine = Open(certificate, certificate);
             var first = new Signature("Firma1") { ImageData = File.ReadAllBytes(Path.Combine(Folder, "data", "sign.png")), BiometricDatas = "FLAT", CaptureDevice = "Mouse" };
-            var second = new Signature { ImageData = first.ImageData, BiometricDatas = "[{\"X\":1}]", CaptureDevice = "Pen" };
+            var second = new Signature { ImageData = first.ImageData, BiometricDatas = JsonConvert.SerializeObject(new[] { new FlatBiometricData { X = 1, Pressure = 700 } }), CaptureDevice = "Pen" };
 
             engine.SignPdf(first, new Rect(200, 100, 200, 80));
             engine.SignPdf(second, new Rect(200, 1166, 200, 80));
@@ -128,6 +129,7 @@ namespace KeFirma.Tests
                 Assert.Equal(Sha1(Source), (string)metadata["sha1"]);
                 Assert.Equal("Pen", (string)metadata["capturedevice"]);
                 Assert.Equal(second.BiometricDatas, (string)metadata["signaturedata"]);
+                Assert.Equal(700, (int)JArray.Parse((string)metadata["signaturedata"])[0]["Pressure"]);
                 Assert.Equal(signedPdf.Length, VerifySignature(signedPdf, signature));
 
                 var flat = SignatureDictionary(document, firstField);

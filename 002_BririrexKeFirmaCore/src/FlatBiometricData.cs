@@ -14,11 +14,7 @@ namespace Bririrex.KeFirma.Core
         public uint SecureIcVersion { get; set; }
         public bool Rdy { get; set; }
         public byte Sw { get; set; }
-        /// <summary>
-        /// Pressure has no setter, so it can only stay at zero for instances built outside this
-        /// class.
-        /// </summary>
-        public ushort Pressure { get; }
+        public ushort Pressure { get; set; }
         public ushort X { get; set; }
         public ushort Y { get; set; }
         public ushort TimeCount { get; set; }

@@ -29,7 +29,8 @@ namespace Bririrex.KeFirma.WPFClient
         public string CaptureDevice { get; private set; } = "";
 
         /// <summary>
-        /// Sw is 1 while the pen or the button is down, 0 where it is lifted.
+        /// Sw is 1 while the pen or the button is down, 0 where it is lifted. Pressure is the pen's
+        /// own reading, 0 with the mouse.
         /// </summary>
         private void Record(MouseEventArgs e, byte sw)
         {
@@ -38,6 +39,7 @@ namespace Bririrex.KeFirma.WPFClient
             {
                 X = (ushort)Math.Max(0, point.X),
                 Y = (ushort)Math.Max(0, point.Y),
+                Pressure = (ushort)(e.StylusDevice == null ? 0 : e.StylusDevice.GetStylusPoints(SignPad).Last().GetPropertyValue(StylusPointProperties.NormalPressure)),
                 TimeCount = (ushort)_clock.ElapsedMilliseconds,
                 Sequence = (ushort)Samples.Count,
                 Sw = sw,
