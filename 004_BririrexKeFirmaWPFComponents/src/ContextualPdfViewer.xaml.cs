@@ -679,10 +679,9 @@ namespace Bririrex.KeFirma.WPFComponents
             var viewCenter = GetViewportCenter();
 
             // This scrolls so that the box center sits at the viewport center. The positions are
-            // unscaled Canvas values, so at zooms other than 1 the target differs from the scroll
-            // units.
-            var scrollToX = position.X - viewCenter.X;
-            var scrollToY = position.Y - viewCenter.Y;
+            // unscaled Canvas values, so they are scaled by the zoom into scroll units.
+            var scrollToX = position.X * ScaleFactor - viewCenter.X;
+            var scrollToY = position.Y * ScaleFactor - viewCenter.Y;
 
             // Scrolling to specific offset on the current view.
             ScrollViewer.ScrollToHorizontalOffset(scrollToX);
@@ -760,9 +759,10 @@ namespace Bririrex.KeFirma.WPFComponents
         {
 
             var (x, y) = GetPosition(spc);
-            // This lookup uses the same scroll and zoom correction as GetDraftPosition. Its result
-            // only updates the centering offset that SaveSignatureToPdf subtracts.
-            var page = _pdfEngine.GetPdfPageFromScreenPosition(new Rect(x, (y + ScrollViewer.ContentVerticalOffset) / ScaleFactor, 1, 1));
+            // The Canvas position is already in unscaled overlay coordinates, so the page is found
+            // from it as PositionAt does. The result only updates the centering offset that
+            // SaveSignatureToPdf subtracts.
+            var page = _pdfEngine.GetPdfPageFromScreenPosition(new Rect(x, y, 1, 1));
             var pageWidth = _pdfEngine.pageDimensionsDictionary[page].Width;
 
             spc.OverlayToPDFOffset.X = (Overlay.ActualWidth - pageWidth) / 2;
