@@ -53,6 +53,8 @@ namespace KeFirma.Tests
             Assert.Equal(KeFirmaClientExecutionModes.Batch, batch.ClientExecMode);
             Assert.Equal(input, batch.InputFilePath);
             Assert.Equal("firmato.pdf", batch.OutputFilePath);
+
+            Assert.Equal("contratto_SIGN.pdf", Inspect("KeFirmaClient.exe", "contratto.pdf").OutputFilePath);
         }
 
         [Fact]

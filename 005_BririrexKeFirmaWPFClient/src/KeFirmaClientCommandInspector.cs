@@ -176,13 +176,16 @@ namespace Bririrex.KeFirma.WPFClient
         /// <summary>
         /// "C:\in\a.pdf" becomes "C:\in\a_SIGN.pdf", or "&lt;OutputFolder&gt;a_SIGN.pdf" when an
         /// output folder is configured. That folder is concatenated directly, so it needs its own
-        /// trailing separator. A blank input gives "".
+        /// trailing separator. A bare "a.pdf" gives "a_SIGN.pdf", in the working folder. A blank
+        /// input gives "".
         /// </summary>
         private string getDefaultOutputFileName(string infile)
         {
             if ("".Equals(infile.Trim()))
                 return "";
-            string dir = Path.GetDirectoryName(infile) + "\\";
+            string dir = Path.GetDirectoryName(infile);
+            if (!"".Equals(dir))
+                dir += "\\";
             if (!"".Equals(_keFirmaOptions.GetOutputFolder()))
                 dir = _keFirmaOptions.GetOutputFolder();
             return (dir + Path.GetFileNameWithoutExtension(infile) + "_SIGN" + Path.GetExtension(infile));
