@@ -57,11 +57,12 @@ namespace Bririrex.KeFirma.WPFClient
             DocumentWebConnector docServer = new DocumentWebConnector();
             docServer.Action = DocumentWebConnector.DocumentWebConnectorAction.ClientRegistration;
             // Verification uses the values currently typed in the fields, not the saved options,
-            // so a server address can be tested before pressing OK.
+            // so a server address can be tested before pressing OK. They are trimmed as OK trims
+            // them.
             docServer.URL = txtURL.Text.Trim();
-            docServer.Username = txtUsername.Text;
+            docServer.Username = txtUsername.Text.Trim();
             docServer.Password = pbxPassword.Password.Trim();
-            docServer.CodiceTablet = txtCodice.Text;
+            docServer.CodiceTablet = txtCodice.Text.Trim();
             docServer.ShowDialog();
 
             // Only a negative RegistrationResult counts as failure; zero and above show OK. The
