@@ -61,9 +61,9 @@ namespace Bririrex.KeFirma.WPFClient
                     {
                         // Split with a limit of 2 keeps any further '=' inside the value, so an
                         // encrypted pwd ending in Base64 padding survives intact. A line with no
-                        // '=' yields a single element, and reading sin[1] then throws.
+                        // '=' yields a single element and is taken as an unrecognized option.
                         string[] sin = line.Split('='.ToString().ToCharArray(), 2);
-                        string prop = sin[0].ToLower().Trim();
+                        string prop = sin.Length > 1 ? sin[0].ToLower().Trim() : "";
                         // Comment lines are tested on the untrimmed key, so "#" must be the first
                         // character; an indented "#" falls through to the switch as an
                         // unrecognized option.
