@@ -73,10 +73,9 @@ namespace Bririrex.KeFirma.WPFClient
                             {
                                 case "password":
                                     _logFile.WriteLog(KeFirmaLogLevels.Info, "Password option is deprecated. It will be authomatically converted.");
-                                    // Dictionary.Add throws on a duplicate key, so a file holding
-                                    // both "password" and "pwd", or the same option twice, aborts
-                                    // loading.
-                                    _options.Add(prop, sin[1].Trim());
+                                    // An option given twice, or both "password" and "pwd", keeps
+                                    // the value of the later line.
+                                    _options[prop] = sin[1].Trim();
                                     oldpassword = true;
                                     break;
                                 case "pwd":
@@ -100,10 +99,10 @@ namespace Bririrex.KeFirma.WPFClient
                                     // Both the "pwd" and "password" keys are stored under
                                     // "password", so the rest of the class sees one plain-text
                                     // entry.
-                                    _options.Add("password", pwd);
+                                    _options["password"] = pwd;
                                     break;
                                 case "scalefactor":
-                                    _options.Add(prop, sin[1].Trim());
+                                    _options[prop] = sin[1].Trim();
                                     break;
                                 case "sigstring":
                                 case "url":
@@ -111,15 +110,15 @@ namespace Bririrex.KeFirma.WPFClient
                                 case "codicetablet":
                                 case "autoclose":
                                 case "openoutputfolder":
-                                    _options.Add(prop, sin[1].Trim());
+                                    _options[prop] = sin[1].Trim();
                                     break;
 
                                 case "printer":
-                                    _options.Add(prop, sin[1].Trim());
+                                    _options[prop] = sin[1].Trim();
                                     break;
 
                                 case "zebra":
-                                    _options.Add(prop, sin[1].Trim());
+                                    _options[prop] = sin[1].Trim();
                                     break;
 
                                 case "outputfolder":
@@ -133,7 +132,7 @@ namespace Bririrex.KeFirma.WPFClient
                                         {
                                             outputFolder = Path.GetFullPath(outputFolder);
                                             if (!outputFolder.EndsWith(@"\")) { outputFolder += @"\"; }
-                                            _options.Add("outputfolder", outputFolder);
+                                            _options["outputfolder"] = outputFolder;
                                             _logFile.WriteLog(KeFirmaLogLevels.Debug, "Setting OutputFolder to " + outputFolder);
                                         }
                                         else
