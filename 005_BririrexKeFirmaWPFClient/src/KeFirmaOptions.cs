@@ -170,9 +170,8 @@ namespace Bririrex.KeFirma.WPFClient
             }
             else
             {
-                // Without a file every key gets a default, so the indexer properties below can
-                // read them. A file that exists but lacks a key leaves that key out, and those
-                // getters then throw KeyNotFoundException.
+                // Without a file every key gets a default. A file that exists but lacks a key
+                // leaves that key out, and the properties below then read it as "".
                 _logFile.WriteLog(KeFirmaLogLevels.Info, String.Format("File not found {0}", _optionFile));
                 _options.Add("url", "https://orchestrator.example/KeFirmaOrchestrator");
                 _options.Add("username", "");
@@ -338,8 +337,7 @@ namespace Bririrex.KeFirma.WPFClient
         {
             get
             {
-                // Indexer access throws KeyNotFoundException if the loaded file had no such line.
-                return _options["username"];
+                return _options.TryGetValue("username", out string value) ? value : "";
             }
             set
             {
@@ -351,7 +349,7 @@ namespace Bririrex.KeFirma.WPFClient
         {
             get
             {
-                return _options["password"];
+                return _options.TryGetValue("password", out string value) ? value : "";
             }
             set
             {
@@ -363,7 +361,7 @@ namespace Bririrex.KeFirma.WPFClient
         {
             get
             {
-                return _options["codicetablet"];
+                return _options.TryGetValue("codicetablet", out string value) ? value : "";
             }
             set
             {
@@ -375,7 +373,7 @@ namespace Bririrex.KeFirma.WPFClient
         {
             get
             {
-                return _options["url"];
+                return _options.TryGetValue("url", out string value) ? value : "";
             }
             set
             {
@@ -386,7 +384,7 @@ namespace Bririrex.KeFirma.WPFClient
         public string zebra {
             get
             {
-                return _options["zebra"];
+                return _options.TryGetValue("zebra", out string value) ? value : "";
             }
             set
             {
@@ -397,7 +395,7 @@ namespace Bririrex.KeFirma.WPFClient
         public string printer {
             get
             {
-                return _options["printer"];
+                return _options.TryGetValue("printer", out string value) ? value : "";
             }
             set
             {
