@@ -131,7 +131,7 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
             catch (Exception exception)
             {
                 _keFirmaLog.WriteLog(KeFirmaLogLevels.Error, exception.Message);
-                Environment.Exit(0);
+                Environment.Exit(1);
             }
             return tmp_PathFile + Path.GetFileName(originalFilePath);
         }

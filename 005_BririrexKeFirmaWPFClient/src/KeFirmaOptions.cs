@@ -263,9 +263,9 @@ namespace Bririrex.KeFirma.WPFClient
             catch (Exception ex)
             {
                 _logFile.WriteLog(KeFirmaLogLevels.Fatal, ex.Message);
-                // Any failure to create or clear the folder ends the process with exit code 0
+                // Any failure to create or clear the folder ends the process with exit code 1
                 // after logging.
-                System.Environment.Exit(0);
+                System.Environment.Exit(1);
             }
         }
 
