@@ -452,6 +452,7 @@ namespace Bririrex.KeFirma.WPFClient
             {
                 Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode.ClientModePortTypeClient _pc = new Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode.ClientModePortTypeClient(endpoint, new EndpointAddress(url));
                 KDocClientResponse clientResponse = _pc.regClientWin(CodiceTablet, Username, Password);
+                _pc.Close();
                 this.RegistrationResult = clientResponse.statusCode;
                 _keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "Registration done.");
             }
@@ -480,6 +481,7 @@ namespace Bririrex.KeFirma.WPFClient
             {
                 ClientModePortTypeClient _pc = new ClientModePortTypeClient(endpoint, new EndpointAddress(url));
                 KListDocClientWin clientResponse = _pc.getListDocument(CodiceTablet, Username, Password);
+                _pc.Close();
 
                 foreach (KDocDocumentWin doc in clientResponse.listDoc)
                 {
