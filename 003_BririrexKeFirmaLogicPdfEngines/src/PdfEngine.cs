@@ -209,7 +209,7 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
             {
                 PDFLib.SetSignProcessInfo(newFileID, "KeFirma Document Integrity Seal", "", "info@docseal.example");
                 PDFLib.SetSignProcessFieldPage(newFileID, PDFPage);
-                // The certificate password comes from the pfxpassword setting of the application's config.
+                // The certificate password is the pfxpassword setting of the application's config.
                 PDFLib.SetSignProcessPFXFromString(newFileID, _padesCertificate, ConfigurationManager.AppSettings["pfxpassword"]);
                 PDFLib.SetSignProcessField(newFileID, signature.DigitalSignatureFieldName);
                 PDFLib.SetSignProcessCustomDict(newFileID, keyKeFirmaESDC, metadataEncrypted, 0);
