@@ -20,7 +20,7 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
     {
         private string _padesCertificateFileName = string.Empty;
         public readonly Dictionary<int, PageDimensions> pageDimensionsDictionary;
-        byte[] _encrytionKey = null;
+        byte[] _encryptionKey = null;
         private byte[] _padesCertificate = null;
         private List<SigStringCoordinates> _embeddedSignCoord;
         private KeFirmaLog _keFirmaLog = null;
@@ -86,11 +86,11 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
         /// copy and PdfFilePath stays untouched. A second engine on a file with the same name
         /// overwrites the same copy.
         /// </summary>
-        public PdfEngine(string pdfFilePath, byte[] encrytionKey, byte[] padesCertificate)
+        public PdfEngine(string pdfFilePath, byte[] encryptionKey, byte[] padesCertificate)
         {
             PdfFilePath = pdfFilePath;
             _keFirmaLog = new KeFirmaLog();
-            _encrytionKey = encrytionKey;
+            _encryptionKey = encryptionKey;
             _padesCertificate = padesCertificate;
             pageDimensionsDictionary = new Dictionary<int, PageDimensions>();
             _embeddedSignCoord = new List<SigStringCoordinates>();
@@ -119,13 +119,13 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
         /// </summary>
         string GetTempFilePath(string originalFilePath)
         {
-            string tmp_PathFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\tmp\\";
+            string tempDirectoryPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\tmp\\";
             try
             {
-                if (!Directory.Exists(tmp_PathFile))
+                if (!Directory.Exists(tempDirectoryPath))
                 {
-                    _keFirmaLog.WriteLog(KeFirmaLogLevels.Debug, "creating temp directory " + tmp_PathFile);
-                    Directory.CreateDirectory(tmp_PathFile);
+                    _keFirmaLog.WriteLog(KeFirmaLogLevels.Debug, "creating temp directory " + tempDirectoryPath);
+                    Directory.CreateDirectory(tempDirectoryPath);
                 }
             }
             catch (Exception exception)
@@ -133,7 +133,7 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
                 _keFirmaLog.WriteLog(KeFirmaLogLevels.Error, exception.Message);
                 Environment.Exit(1);
             }
-            return tmp_PathFile + Path.GetFileName(originalFilePath);
+            return tempDirectoryPath + Path.GetFileName(originalFilePath);
         }
 
         /// <summary>
@@ -150,11 +150,11 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
                 var pageHeight = PDFLib.PageHeight() / 72 / Zoom;
                 Bitmap bmp = new Bitmap((int)(pageWidth * dpi), (int)(pageHeight * dpi),
                         System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-                using (Graphics grid = Graphics.FromImage(bmp))
+                using (Graphics graphics = Graphics.FromImage(bmp))
                 {
-                    IntPtr hdc = grid.GetHdc();
+                    IntPtr hdc = graphics.GetHdc();
                     PDFLib.RenderPageToDC(dpi, pageNo, hdc);
-                    grid.ReleaseHdc(hdc);
+                    graphics.ReleaseHdc(hdc);
                 }
                 BitmapSource pageSource = BmpToBmpSource(bmp, dpi);
                 bmp.Dispose();
@@ -168,12 +168,12 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
         /// </summary>
         private static BitmapSource BmpToBmpSource(Bitmap bitmap, double dpi)
         {
-            var handler = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height),
+            var bitmapData = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height),
                     System.Drawing.Imaging.ImageLockMode.ReadOnly, bitmap.PixelFormat);
-            var earlySource = BitmapSource.Create(handler.Width, handler.Height, dpi, dpi,
-                    PixelFormats.Bgr32, null, handler.Scan0, handler.Stride * handler.Height, handler.Stride);
-            bitmap.UnlockBits(handler);
-            return earlySource;
+            var source = BitmapSource.Create(bitmapData.Width, bitmapData.Height, dpi, dpi,
+                    PixelFormats.Bgr32, null, bitmapData.Scan0, bitmapData.Stride * bitmapData.Height, bitmapData.Stride);
+            bitmap.UnlockBits(bitmapData);
+            return source;
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
             metadatas.Add("sha1", CertEncryption.CalculateSHA1(PdfFilePath));
             metadatas.Add("capturedevice", signature.CaptureDevice);
             metadatas.Add("signaturedata", signature.BiometricDatas);
-            var metadataEncrypted = CertEncryption.EncryptCompress(JsonConvert.SerializeObject(metadatas), _encrytionKey);
+            var metadataEncrypted = CertEncryption.EncryptCompress(JsonConvert.SerializeObject(metadatas), _encryptionKey);
             Console.WriteLine("Lunghezza: " + metadataEncrypted.Length.ToString());
             var keyKeFirmaESDC = "KeFirmaESDC";
             // Flat signatures with no biometric capture are stored under a separate custom
@@ -305,10 +305,10 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
                     {
                         if (PDFLib.GetFormFieldPage(i) == pageCounter && PDFLib.GetFormFieldType(i) == 6)
                         {
-                            string _Label = PDFLib.GetFormFieldTitle(i);
+                            string label = PDFLib.GetFormFieldTitle(i);
                             var xCoord = PDFLib.GetFormFieldBound(i, 0);
                             var yCoord = PDFLib.GetFormFieldBound(i, 1);
-                            var wField = PDFLib.GetFormFieldBound(i, 3);
+                            var fieldHeight = PDFLib.GetFormFieldBound(i, 3);
                             bool required = false;
                             if (PDFLib.GetFormFieldRequired(i) != 0)
                             {
@@ -319,9 +319,9 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
                             {
                                 signed = false;
                             }
-                            // Stores the Y bound minus bound 3, and existEmbeddedSignature
+                            // Stores the Y bound minus the height, and existEmbeddedSignature
                             // compares against that exact value.
-                            _embeddedSignCoord.Add(new SigStringCoordinates(pageCounter, xCoord, yCoord - wField, required, signed, _Label));
+                            _embeddedSignCoord.Add(new SigStringCoordinates(pageCounter, xCoord, yCoord - fieldHeight, required, signed, label));
                         }
                     }
                 }
@@ -341,33 +341,33 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
                 {
                     for (int i = 1; i <= numOfAnnotsOnPage; i++)
                     {
-                        var _tmp_Data = PDFLib.GetAnnotStrProperty(i, 102);
+                        var annotationContents = PDFLib.GetAnnotStrProperty(i, 102);
 
-                        if (_tmp_Data == "" && PDFLib.GetFormFieldType(i) == 6)
+                        if (annotationContents == "" && PDFLib.GetFormFieldType(i) == 6)
                         {
                             var xCoord = PDFLib.GetFormFieldBound(i, 0);
                             var yCoord = PDFLib.GetFormFieldBound(i, 1);
-                            var wField = PDFLib.GetFormFieldBound(i, 3);
-                            _embeddedSignCoord.Add(new SigStringCoordinates(pageCounter, xCoord, yCoord - wField, false, false, ""));
+                            var fieldHeight = PDFLib.GetFormFieldBound(i, 3);
+                            _embeddedSignCoord.Add(new SigStringCoordinates(pageCounter, xCoord, yCoord - fieldHeight, false, false, ""));
                         }
 
 
-                        var (sig, metadata) = SignatureConverter.TryDeserialize(_tmp_Data);
+                        var (sig, metadata) = SignatureConverter.TryDeserialize(annotationContents);
                         if (sig != null)
                         {
-                            Rect Rect = new Rect();
+                            Rect position = new Rect();
                             if (metadata != null)
                             {
                                 if (TryGetDouble("x", out var x, metadata))
-                                    Rect.X = x;
+                                    position.X = x;
                                 if (TryGetDouble("y", out var y, metadata))
-                                    Rect.Y = y;
+                                    position.Y = y;
                                 if (TryGetDouble("width", out var width, metadata))
-                                    Rect.Width = width;
+                                    position.Width = width;
                                 if (TryGetDouble("height", out var height, metadata))
-                                    Rect.Height = height;
+                                    position.Height = height;
                             }
-                            yield return (sig, Rect);
+                            yield return (sig, position);
                         }
                     }
                 }

@@ -201,7 +201,7 @@ namespace Bririrex.KeFirma.WPFComponents
         /// Load the Pdf file into this PdfViewer.
         /// </summary>
         /// <param name="pdfFilePath">The Pdf file path</param>
-        public async Task LoadPdfAsync(string pdfFilePath, byte[] _encrytionKey, byte[] padesCertificate)
+        public async Task LoadPdfAsync(string pdfFilePath, byte[] encryptionKey, byte[] padesCertificate)
         {
             // Featuring with Wait cursor
             var window = Window.GetWindow(this);
@@ -223,7 +223,7 @@ namespace Bririrex.KeFirma.WPFComponents
 
             // PdfTempPath is read back from the engine, so the engine alone decides where edits
             // are written.
-            _pdfEngine = new PdfEngine(pdfFilePath, _encrytionKey, padesCertificate);
+            _pdfEngine = new PdfEngine(pdfFilePath, encryptionKey, padesCertificate);
             PdfTempPath = _pdfEngine.PdfTempPath;
 
             // Load pdf pages
