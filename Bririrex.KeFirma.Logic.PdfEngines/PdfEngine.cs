@@ -187,7 +187,6 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
             Rect coordinates = CreatePDFRectFromSignaturePointPosition(position);
 
             Dictionary<string, string> metadatas = new Dictionary<string, string>();
-            metadatas.Clear();
 
             // The hash is taken from the original file, not the temp copy that is being signed.
             metadatas.Add("sha1", CertEncryption.CalculateSHA1(PdfFilePath));
@@ -232,7 +231,6 @@ namespace Bririrex.KeFirma.Logic.PdfEngines
             double ScreenPdfSizeRatio = 0.75;
             int PDFPage = GetPdfPageFromScreenPosition(position);
             double pdfX = position.X * ScreenPdfSizeRatio;
-            var pageHeight = pageDimensionsDictionary[PDFPage].Height;
             double actualPage = 0;
             double pdfY = 0;
             // Sums the heights of the pages above the target page to get that page's screen

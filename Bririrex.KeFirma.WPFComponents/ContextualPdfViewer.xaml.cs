@@ -343,10 +343,10 @@ namespace Bririrex.KeFirma.WPFComponents
             var embeddedSignatures = _pdfEngine.OLDFindEmbeddedSignatures();
             foreach (var (signature, position) in embeddedSignatures)
             {
-                var position_X = position == default(Rect) ? (double?)null : ((Rect)position).X;
-                var position_Y = position == default(Rect) ? (double?)null : ((Rect)position).Y;
-                var width = position == default(Rect) ? (double?)null : ((Rect)position).Width;
-                var height = position == default(Rect) ? (double?)null : ((Rect)position).Height;
+                var position_X = position == default(Rect) ? (double?)null : position.X;
+                var position_Y = position == default(Rect) ? (double?)null : position.Y;
+                var width = position == default(Rect) ? (double?)null : position.Width;
+                var height = position == default(Rect) ? (double?)null : position.Height;
 
                 var window = Application.Current.MainWindow;
                 var transformToAncestor = TransformToAncestor(window);

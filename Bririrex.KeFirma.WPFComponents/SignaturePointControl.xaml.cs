@@ -77,12 +77,12 @@ namespace Bririrex.KeFirma.WPFComponents
 			if (Signature.IsRequired)
 			{
 				this.ButtonRemove.Visibility = Visibility.Hidden;
-				this.Border.Fill = new SolidColorBrush(Color.FromArgb((byte)128, (byte)0xBD, (byte)0x61, (byte)0x62));
+				this.Border.Fill = new SolidColorBrush(Color.FromArgb(128, 0xBD, 0x61, 0x62));
 			}
 			else
 			{
 				this.ButtonRemove.Visibility = Visibility.Visible;
-				this.Border.Fill = new SolidColorBrush(Color.FromArgb((byte)128, (byte)0x3C, (byte)0x76, (byte)0x67));
+				this.Border.Fill = new SolidColorBrush(Color.FromArgb(128, 0x3C, 0x76, 0x67));
 			}
 		}
 
