@@ -263,7 +263,6 @@ namespace Bririrex.KeFirma.WPFComponents
             // units (96 per inch), so each coordinate is multiplied by 96/72, about 1.333. A field
             // at x = 72 points ends up at x = 96 in the overlay.
             double dpiConversionFactor = 96.0 / 72.0;
-            int i = 1;
             foreach (var sig in tableSignatureFields)
             {
                 Console.WriteLine(sig.pageNumber.ToString() + ";" + sig.x.ToString() + ";" + sig.y.ToString());
@@ -279,7 +278,6 @@ namespace Bririrex.KeFirma.WPFComponents
                 // Aggiungi un placeholder
                
                 AddNoTransform(new Signature(sig.name), true, sig.required, sig.name, sig.pageNumber, new Point(sig.x * dpiConversionFactor, (offset - sig.y * dpiConversionFactor)));
-                i++;
             }
 
         }
@@ -464,25 +462,20 @@ namespace Bririrex.KeFirma.WPFComponents
             var page = _pdfEngine.GetPdfPageFromScreenPosition(new Rect(pointp.X, (pointp.Y + ScrollViewer.ContentVerticalOffset) / ScaleFactor, 1, 1));
             var pageWidth = _pdfEngine.pageDimensionsDictionary[page].Width;
 
-            var transformToDescendant =
-                TransformToDescendant(Overlay);
-            var desCurrentControlPosition =
-                transformToDescendant.Transform(new System.Windows.Point(0, 0));
-
             var transformToAncestor = TransformToAncestor(window);
             var currentControlPosition =
                 transformToAncestor.Transform(new System.Windows.Point(0, 0));
             // When the page is centered horizontally, this is the left edge of the scaled page
             // within the viewport. For example, a viewport center of 600 with an 800-wide page at
             // zoom 1.0 gives 600 - 400 = 200.
-            var offset25 = viewCenter.X - pageWidth * ScaleFactor / 2;
+            var pageLeftInViewport = viewCenter.X - pageWidth * ScaleFactor / 2;
             Console.WriteLine(PdfStack.Children[page - 1].ToString());
 
             // The overlay spans the container, while pages are centered in it. The horizontal gap
             // between the overlay edge and the page is therefore half of the width difference, and
             // every later PDF conversion subtracts it.
             spControl.OverlayToPDFOffset.X = (Overlay.ActualWidth - pageWidth) / 2;
-            pointp.X -= offset25;
+            pointp.X -= pageLeftInViewport;
             pointp.X *= 1 / ScaleFactor;
             // Subtracting half the control's width centers the box on the click. At this point
             // Width is the value applied in the Loaded handler, so an explicit width must be set
@@ -774,10 +767,10 @@ namespace Bririrex.KeFirma.WPFComponents
 
             var width = spControl.ActualWidth;
             var height = spControl.ActualHeight;
-            var innerTopPosition = X + (width / 2);
-            var outerTopPosition = Y + (height / 2);
+            var centerX = X + (width / 2);
+            var centerY = Y + (height / 2);
 
-            return new System.Windows.Point(innerTopPosition, outerTopPosition);
+            return new System.Windows.Point(centerX, centerY);
         }
 
         protected virtual void OnScaleFactorChanged(RoutedPropertyChangedEventArgs<double> e)
@@ -1069,8 +1062,8 @@ namespace Bririrex.KeFirma.WPFComponents
         protected virtual List<SignaturePointControl> GetMandatorySignaturePointControls()
         {
             var total = _displayedSignaturesDictionary.Values;
-            var draftSignatureControls = total?.Where(x => x.Signature.IsRequired)?.ToList() ?? new List<SignaturePointControl>();
-            return draftSignatureControls;
+            var mandatorySignatureControls = total?.Where(x => x.Signature.IsRequired)?.ToList() ?? new List<SignaturePointControl>();
+            return mandatorySignatureControls;
         }
         public int CountUnsignedMandatorySignatures()
         {
@@ -1142,7 +1135,7 @@ namespace Bririrex.KeFirma.WPFComponents
                 PdfStack.Children.Add(pimage);
                 i++;
             }
-            // I last one need no bottom margin
+            // The last one needs no bottom margin
             if (pimage != null)
                 pimage.Margin = new Thickness(0, 0, 0, 0);
         }
