@@ -7,6 +7,7 @@ using System.ServiceModel;
 using Bririrex.KeFirma.Core;
 using System.Data;
 using Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode;
+using Bririrex.KeFirma.WPFComponents.KeReception.ClientModeService;
 
 namespace Bririrex.KeFirma.WPFClient
 {
@@ -252,10 +253,10 @@ namespace Bririrex.KeFirma.WPFClient
                 case KeFirmaClientExecutionModes.KeFirmaOrchestrator:
                     try
                     {
-                        Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode.ClientModePortTypeClient _pc = new Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode.ClientModePortTypeClient(endpoint, new EndpointAddress(url));
+                        ClientModePortTypeClient client = new ClientModePortTypeClient(endpoint, new EndpointAddress(url));
 
                         this._keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "uploading document " + DocumentID);
-                        KDocClientResponse response = _pc.uploadDocument(DocumentID, File.ReadAllBytes(UploadingDocumentPath));
+                        KDocClientResponse response = client.uploadDocument(DocumentID, File.ReadAllBytes(UploadingDocumentPath));
                         if (response.statusCode == 0)
                         {
                             this._keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "upload successful");
@@ -281,11 +282,11 @@ namespace Bririrex.KeFirma.WPFClient
                 case KeFirmaClientExecutionModes.KeAziendaPrintBadge:
                     try
                     {
-                        Bririrex.KeFirma.WPFComponents.KeReception.ClientModeService.ClientModeClient client = new Bririrex.KeFirma.WPFComponents.KeReception.ClientModeService.ClientModeClient(endpoint, new EndpointAddress(url));
+                        ClientModeClient client = new ClientModeClient(endpoint, new EndpointAddress(url));
                         this._keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "uploading document " + DocumentID);
                         // The reception service takes a numeric ID, so Convert.ToInt32 throws on a
                         // non-numeric DocumentID and that exception ends the process.
-                        Bririrex.KeFirma.WPFComponents.KeReception.ClientModeService.docResponse response = client.uploadDocument(Convert.ToInt32(DocumentID), File.ReadAllBytes(UploadingDocumentPath));
+                        docResponse response = client.uploadDocument(Convert.ToInt32(DocumentID), File.ReadAllBytes(UploadingDocumentPath));
                         if (response.statusCode == 0)
                         {
                             this._keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "upload successful");
@@ -319,10 +320,10 @@ namespace Bririrex.KeFirma.WPFClient
 
             try
             {
-                Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode.ClientModePortTypeClient _pc = new Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode.ClientModePortTypeClient(endpoint, new EndpointAddress(url));
+                ClientModePortTypeClient client = new ClientModePortTypeClient(endpoint, new EndpointAddress(url));
 
                 this._keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "uploading document " + DocumentID);
-                KDocClientResponse response = _pc.uploadDocClienWin(DocumentID, File.ReadAllBytes(UploadingDocumentPath), Username, Password);
+                KDocClientResponse response = client.uploadDocClienWin(DocumentID, File.ReadAllBytes(UploadingDocumentPath), Username, Password);
                 if (response.statusCode == 0)
                 {
                     this._keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "upload successful");
@@ -354,9 +355,9 @@ namespace Bririrex.KeFirma.WPFClient
 
             try
             {
-                Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode.ClientModePortTypeClient _pc = new Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode.ClientModePortTypeClient(endpoint, new EndpointAddress(url));
+                ClientModePortTypeClient client = new ClientModePortTypeClient(endpoint, new EndpointAddress(url));
                 this._keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "downloading document " + DocumentID);
-                KDocDocument doc = _pc.downloadDocClienWin(DocumentID, Username, Password);
+                KDocDocument doc = client.downloadDocClienWin(DocumentID, Username, Password);
                 RetrievedDocumentPath = this.getCacheFilePath(DocumentID);
                 // WriteAllBytes overwrites an earlier cached copy that has the same ID.
                 File.WriteAllBytes(RetrievedDocumentPath, doc.fileContent);
@@ -385,9 +386,9 @@ namespace Bririrex.KeFirma.WPFClient
                 case KeFirmaClientExecutionModes.KeFirmaOrchestrator:
                     try
                     {
-                        Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode.ClientModePortTypeClient _pc = new Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode.ClientModePortTypeClient(endpoint, new EndpointAddress(url));
+                        ClientModePortTypeClient client = new ClientModePortTypeClient(endpoint, new EndpointAddress(url));
                         this._keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "downloading document " + DocumentID);
-                        KDocDocument doc = _pc.downloadDocument(DocumentID);
+                        KDocDocument doc = client.downloadDocument(DocumentID);
                         RetrievedDocumentPath = this.getCacheFilePath(DocumentID);
                         File.WriteAllBytes(RetrievedDocumentPath, doc.fileContent);
                         this.Close();
@@ -405,8 +406,8 @@ namespace Bririrex.KeFirma.WPFClient
                 case KeFirmaClientExecutionModes.KeAziendaPrintBadge:
                     try
                     {
-                        Bririrex.KeFirma.WPFComponents.KeReception.ClientModeService.ClientModeClient client = new Bririrex.KeFirma.WPFComponents.KeReception.ClientModeService.ClientModeClient(endpoint, new EndpointAddress(url));
-                        Bririrex.KeFirma.WPFComponents.KeReception.ClientModeService.docDocument receptionDoc = null;
+                        ClientModeClient client = new ClientModeClient(endpoint, new EndpointAddress(url));
+                        docDocument receptionDoc = null;
                         // The printsign modes (reception and azienda) take the document to print
                         // and sign, the printbadge modes the badge.
                         switch (ClientExecMode)
@@ -450,9 +451,9 @@ namespace Bririrex.KeFirma.WPFClient
             _keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "Registrating device...");
             try
             {
-                Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode.ClientModePortTypeClient _pc = new Bririrex.KeFirma.WPFComponents.KeFirmaOrchestrator.ClientMode.ClientModePortTypeClient(endpoint, new EndpointAddress(url));
-                KDocClientResponse clientResponse = _pc.regClientWin(CodiceTablet, Username, Password);
-                _pc.Close();
+                ClientModePortTypeClient client = new ClientModePortTypeClient(endpoint, new EndpointAddress(url));
+                KDocClientResponse clientResponse = client.regClientWin(CodiceTablet, Username, Password);
+                client.Close();
                 this.RegistrationResult = clientResponse.statusCode;
                 _keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "Registration done.");
             }
@@ -479,9 +480,9 @@ namespace Bririrex.KeFirma.WPFClient
             _keFirmaLog.WriteLog(KeFirmaLogLevels.Verbose, "Downloading document list...");
             try
             {
-                ClientModePortTypeClient _pc = new ClientModePortTypeClient(endpoint, new EndpointAddress(url));
-                KListDocClientWin clientResponse = _pc.getListDocument(CodiceTablet, Username, Password);
-                _pc.Close();
+                ClientModePortTypeClient client = new ClientModePortTypeClient(endpoint, new EndpointAddress(url));
+                KListDocClientWin clientResponse = client.getListDocument(CodiceTablet, Username, Password);
+                client.Close();
 
                 foreach (KDocDocumentWin doc in clientResponse.listDoc)
                 {
