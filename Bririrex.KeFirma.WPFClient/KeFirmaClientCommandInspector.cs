@@ -20,12 +20,12 @@ namespace Bririrex.KeFirma.WPFClient
 
         private string[] Arguments { get; }
 
-        public KeFirmaClientCommandInspector(KeFirmaLog logFile, KeFirmaOptions kFO, string[] args)
+        public KeFirmaClientCommandInspector(KeFirmaLog logFile, KeFirmaOptions keFirmaOptions, string[] args)
         {
             this.Arguments = args;
             _logFile = logFile;
             OutputFilePath = "";
-            _keFirmaOptions = kFO;
+            _keFirmaOptions = keFirmaOptions;
             InspectCommandLine();
         }
 

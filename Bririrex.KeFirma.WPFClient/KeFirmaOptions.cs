@@ -62,12 +62,12 @@ namespace Bririrex.KeFirma.WPFClient
                         // Split with a limit of 2 keeps any further '=' inside the value, so an
                         // encrypted pwd ending in Base64 padding survives intact. A line with no
                         // '=' yields a single element and is taken as an unrecognized option.
-                        string[] sin = line.Split('='.ToString().ToCharArray(), 2);
-                        string prop = sin.Length > 1 ? sin[0].ToLower().Trim() : "";
+                        string[] keyValue = line.Split(new[] { '=' }, 2);
+                        string prop = keyValue.Length > 1 ? keyValue[0].ToLower().Trim() : "";
                         // Comment lines are tested on the untrimmed key, so "#" must be the first
                         // character; an indented "#" falls through to the switch as an
                         // unrecognized option.
-                        if (!sin[0].StartsWith("#"))
+                        if (!keyValue[0].StartsWith("#"))
                         {
                             switch (prop)
                             {
@@ -75,11 +75,11 @@ namespace Bririrex.KeFirma.WPFClient
                                     _logFile.WriteLog(KeFirmaLogLevels.Info, "Password option is deprecated. It will be authomatically converted.");
                                     // An option given twice, or both "password" and "pwd", keeps
                                     // the value of the later line.
-                                    _options[prop] = sin[1].Trim();
+                                    _options[prop] = keyValue[1].Trim();
                                     oldpassword = true;
                                     break;
                                 case "pwd":
-                                    string pwd = sin[1].Trim();
+                                    string pwd = keyValue[1].Trim();
                                     // An empty pwd is stored as an empty password without
                                     // decryption.
                                     if (!pwd.Equals(""))
@@ -87,7 +87,7 @@ namespace Bririrex.KeFirma.WPFClient
                                         //password cannot be empty.
                                         try
                                         {
-                                            pwd = LicenseSecurity.AESDencryptFromBase64(sin[1].Trim(), _optionPasswordKey);
+                                            pwd = LicenseSecurity.AESDencryptFromBase64(keyValue[1].Trim(), _optionPasswordKey);
                                         }
                                         catch (Exception)
                                         {
@@ -102,7 +102,7 @@ namespace Bririrex.KeFirma.WPFClient
                                     _options["password"] = pwd;
                                     break;
                                 case "scalefactor":
-                                    _options[prop] = sin[1].Trim();
+                                    _options[prop] = keyValue[1].Trim();
                                     break;
                                 case "sigstring":
                                 case "url":
@@ -110,19 +110,19 @@ namespace Bririrex.KeFirma.WPFClient
                                 case "codicetablet":
                                 case "autoclose":
                                 case "openoutputfolder":
-                                    _options[prop] = sin[1].Trim();
+                                    _options[prop] = keyValue[1].Trim();
                                     break;
 
                                 case "printer":
-                                    _options[prop] = sin[1].Trim();
+                                    _options[prop] = keyValue[1].Trim();
                                     break;
 
                                 case "zebra":
-                                    _options[prop] = sin[1].Trim();
+                                    _options[prop] = keyValue[1].Trim();
                                     break;
 
                                 case "outputfolder":
-                                    String outputFolder = sin[1].Trim();
+                                    String outputFolder = keyValue[1].Trim();
                                     // Only an absolute path to a folder that already exists is
                                     // accepted. It is normalized and given a trailing backslash,
                                     // so for example "C:\out" is stored as "C:\out\".
